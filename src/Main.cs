@@ -1,5 +1,4 @@
 using framwork.cc;
-using framwork.res;
 using game;
 using managers;
 using UnityEngine;

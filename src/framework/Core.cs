@@ -50,6 +50,7 @@ namespace framework
             // XLater and Delay are built on mono, so the frame object must exist first.
             xLater = new XLater(mono);
             delay = new Delay(mono);
+            mono.AddEventListener(MonoEvent.UPDATE, Update);
 
             Debug.Log(SystemInfo.deviceUniqueIdentifier);
             Debug.Log(SystemInfo.deviceName);

@@ -17,7 +17,6 @@ using game.model;
 using com.jallevia.events;
 using framework.gui;
 using framework.gui.events;
-using managers.utils;
 using game.ani;
 using Event = com.jallevia.events.Event;
 

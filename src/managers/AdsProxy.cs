@@ -163,6 +163,7 @@ namespace managers
                 if (pm.IsValid())
                 {
                     Debug.Log(pm.GetName() + "adsProxy READY");
+                    DispatchEvent(AdsEvent.READY);
                 }
             }
         }

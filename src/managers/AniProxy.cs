@@ -1,7 +1,6 @@
 using UnityEngine;
 using game.ui;
 using game.events;
-using game.model.events;
 using game.model;
 
 namespace managers

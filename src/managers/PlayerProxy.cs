@@ -11,7 +11,6 @@ using managers.events;
 using param;
 using framework;
 using framwork.cc;
-using tools.frame;
 using framework.utils;
 using framework.gui;
 

@@ -4,7 +4,6 @@ using managers;
 using managers.protubfvo;
 using ProtoBuf;
 using param;
-using UnityEngine.SceneManagement;
 using game;
 
 namespace managers

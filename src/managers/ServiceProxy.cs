@@ -1,11 +1,8 @@
 using System.IO;
 using managers.protubfvo;
-using protocol;
 using framework.utils;
 using UnityEngine;
-using framework.data;
 using framework.log;
-using framework.resource;
 using framework.gui;
 using framework;
 

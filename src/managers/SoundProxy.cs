@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using framework.data;
 using framework;
 using UnityEngine;
 

@@ -80,7 +80,7 @@ namespace utils.loader
                 if (www.error!=null)
                 {
                     
-                    log.Log.C(url + "--"+www.error);
+                    framework.log.Log.C(url + "--"+www.error);
                     //发送消息  让监听的对象 捕获到  你去处理吧
                     DispatchEvent(com.jallevia.events.Event.ERROR);
                 }

@@ -1,4 +1,3 @@
-using framework.gui.layout;
 using UnityEngine;
 using UnityEngine.UI;
 using utils;

@@ -1,4 +1,3 @@
-using Lean.Localization;
 using System;
 using System.IO;
 using System.Text.RegularExpressions;

@@ -1,0 +1,84 @@
+// Stand-in for the Facebook Audience Network ad SDK (namespace AudienceNetwork): LoadAd loads,
+// loadAdFromData without a bid payload fails as the SDK does, Show logs an impression. No ad
+// service is reached.
+using System;
+using UnityEngine;
+
+namespace AudienceNetwork
+{
+    public delegate void FBAdViewBridgeCallback();
+    public delegate void FBAdViewBridgeErrorCallback(string error);
+    public delegate void FBRewardedVideoAdBridgeCallback();
+    public delegate void FBRewardedVideoAdBridgeErrorCallback(string error);
+
+    public enum AdSize { BANNER_HEIGHT_50 }
+
+    public enum AdPosition { TOP, BOTTOM, CUSTOM }
+
+    public class AdView : IDisposable
+    {
+        public FBAdViewBridgeErrorCallback AdViewDidFailWithError;
+        public FBAdViewBridgeCallback AdViewDidClick;
+        public bool shown;
+
+        public AdView(string placementId, AdSize size) { }
+
+        public void Register(GameObject gameObject) { }
+
+        public void LoadAd() { }
+
+        public bool Show(AdPosition position) { return shown = true; }
+
+        public bool Show(double y) { return shown = true; }
+
+        public void Dispose() { shown = false; }
+    }
+
+    public class RewardedVideoAd
+    {
+        public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidLoad;
+        public FBRewardedVideoAdBridgeCallback RewardedVideoAdWillLogImpression;
+        public FBRewardedVideoAdBridgeErrorCallback RewardedVideoAdDidFailWithError;
+        public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidClick;
+        bool loaded;
+
+        public RewardedVideoAd(string placementId) { }
+
+        public void Register(GameObject gameObject) { }
+
+        public void LoadAd()
+        {
+            PlayerLoop.Schedule(1f, () =>
+            {
+                loaded = true;
+                if (RewardedVideoAdDidLoad != null) RewardedVideoAdDidLoad();
+            });
+        }
+
+        public void loadAdFromData(string bidPayload = null)
+        {
+            PlayerLoop.Schedule(0, () =>
+            {
+                if (string.IsNullOrEmpty(bidPayload))
+                {
+                    if (RewardedVideoAdDidFailWithError != null) RewardedVideoAdDidFailWithError("no bid payload");
+                    return;
+                }
+                LoadAd();
+            });
+        }
+
+        public bool IsValid() { return loaded; }
+
+        public bool Show()
+        {
+            if (!loaded) return false;
+            loaded = false;
+            PlayerLoop.Schedule(1f, () =>
+            {
+                if (RewardedVideoAdWillLogImpression != null) RewardedVideoAdWillLogImpression();
+            });
+            return true;
+        }
+    }
+}
