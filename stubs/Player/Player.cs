@@ -58,11 +58,12 @@ public static class Player
     }
 
     /// <summary>
-    /// The game's Assets folder: the src/ next to this program's repository.
+    /// The game's Assets folder: the nearest src/ holding Game.csproj, from the working folder up,
+    /// else from this program's folder up.
     /// </summary>
     static string FindSrc()
     {
-        foreach (var from in new[] { AppContext.BaseDirectory, Environment.CurrentDirectory })
+        foreach (var from in new[] { Environment.CurrentDirectory, AppContext.BaseDirectory })
         {
             for (var dir = new DirectoryInfo(from); dir != null; dir = dir.Parent)
             {
@@ -216,7 +217,7 @@ public static class Player
         var pressed = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(from, h => h.OnPointerDown(data));
         Vector3 at = point ?? to.transform.position;
         data.position = at;
-        data.pointerCurrentRaycast.gameObject = to;
+        data.pointerCurrentRaycast.gameObject = Hits(to, at) ? to : null;
         data.hovered[0] = to;
         ExecuteEvents.ExecuteHierarchy<IPointerEnterHandler>(to, h => h.OnPointerEnter(data));
         ExecuteEvents.ExecuteHierarchy<IDragHandler>(from, h => h.OnDrag(data));
@@ -235,7 +236,7 @@ public static class Player
         foreach (var text in go.GetComponentsInChildren<Text>())
         {
             string name = text.name;
-            for (var t = text.transform.parent; t != null && t != go.transform.parent; t = t.parent) name = t.name + "/" + name;
+            for (var t = text.transform.parent; t != null; t = t.parent) name = t.name + "/" + name;
             Console.WriteLine("[show] " + name + " \"" + text.text + "\"");
         }
     }
