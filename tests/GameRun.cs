@@ -18,7 +18,7 @@ namespace Tests
             return dir;
         }
 
-        public static string Play(string save, string commands, string args = "", Dictionary<string, string> env = null)
+        public static string Play(string save, string commands, string args = "", Dictionary<string, string> env = null, string cwd = null)
         {
             string player = Path.Combine(AppContext.BaseDirectory, "Player.dll");
             var info = new ProcessStartInfo("dotnet", "exec \"" + player + "\" --save \"" + save + "\" " + args)
@@ -28,6 +28,7 @@ namespace Tests
                 RedirectStandardError = true,
                 UseShellExecute = false,
             };
+            if (cwd != null) info.WorkingDirectory = cwd;
             if (env != null)
             {
                 foreach (var pair in env) info.Environment[pair.Key] = pair.Value;

@@ -61,7 +61,7 @@ public static class Player
     /// The game's Assets folder: the nearest src/ holding Game.csproj, from the working folder up,
     /// else from this program's folder up.
     /// </summary>
-    static string FindSrc()
+    internal static string FindSrc()
     {
         foreach (var from in new[] { Environment.CurrentDirectory, AppContext.BaseDirectory })
         {
@@ -285,7 +285,7 @@ public static class Player
     /// <summary>
     /// The prefabs and art that Resources is asked for; returns the cities' canvas points.
     /// </summary>
-    static Vector3[] BuildPrefabs(JsonElement settings)
+    internal static Vector3[] BuildPrefabs(JsonElement settings)
     {
         Prefab("Prefab/runningShip", IMG, typeof(TrailRenderer));
         Prefab("Prefab/fill", IMG);
@@ -316,7 +316,7 @@ public static class Player
         return new[] { 0, 5, 8, 13, 17, 19 }.Select(i => path.wps[i] - center).ToArray();
     }
 
-    static void BuildScene(JsonElement settings, int seats, Vector3[] cities)
+    internal static void BuildScene(JsonElement settings, int seats, Vector3[] cities)
     {
         new GameObject("Main Camera").AddComponent<Camera>();
 
