@@ -281,7 +281,7 @@ wait 0.1
 show Canvas/adsBlocker
 wait 2.5
 show Canvas/adsBlocker
-show Canvas/spdTxt");
+show Canvas/spdTxt", env: new Dictionary<string, string> { { "TZ", "Asia/Shanghai" } });
             Assert.Contains("[show] Canvas/spdBtn active=False", output);
             Assert.Contains("[show] Canvas/spdBtn active=True", output);
             Assert.Matches("spdTxt \"0:0[3-5]\"", output);
@@ -306,7 +306,7 @@ show Canvas/spdTxt");
             string save = GameRun.AfterTutorial();
             GameRun.Play(save, "drag Canvas/shipFewPanel/0/face Canvas/road 280 350");
             SetBack(save, 600);
-            string output = GameRun.Play(save, "wait 1.2\nshow Canvas/panels/offlineProfitUI\nshow Canvas/allMoney\ntap Canvas/panels/offlineProfitUI/closeBtn\nwait 1.2\nshow Canvas/allMoney");
+            string output = GameRun.Play(save, "wait 1.2\nshow Canvas/panels/offlineProfitUI\nshow Canvas/allMoney\ntap Canvas/panels/offlineProfitUI/closeBtn\nwait 1.2\nshow Canvas/allMoney", env: new Dictionary<string, string> { { "TZ", "America/New_York" } });
             Assert.Contains("[show] Canvas/panels/offlineProfitUI active=True", output);
             double paid = Num(Shown(output, "offlineProfitUI/moneyTxt"));
             Assert.InRange(paid, 1400, 1440);

@@ -142,7 +142,7 @@ namespace managers
 			// Stays zero when the player was away 60 seconds or less.
 			Value award = 0;
 			//玩家上次离开时间
-			DateTime timePast = DateTime.FromFileTimeUtc (vo.time);
+			DateTime timePast = DateTime.FromFileTime (vo.time);
 			DateTime timeNow = Core.timer.Now ();
 			Debug.Log (timePast.ToString("T")+"  "+timeNow.ToString("T"));
 			//离开时间
@@ -741,7 +741,7 @@ namespace managers
 
 		public TimeSpan GetFastLeftTime()
 		{
-			DateTime timePast = DateTime.FromFileTimeUtc (vo.fastBeginTime);
+			DateTime timePast = DateTime.FromFileTime (vo.fastBeginTime);
 			timePast = timePast.AddSeconds (Proxies.data.varData.fastTime);
 			DateTime timeNow = Core.timer.Now();
 			//离开时间
@@ -754,7 +754,7 @@ namespace managers
 		/// </summary>
 		public bool IsInCd(long beginTime,int cd)
 		{
-			DateTime timePast = DateTime.FromFileTimeUtc (beginTime);
+			DateTime timePast = DateTime.FromFileTime (beginTime);
 			timePast = timePast.AddSeconds (cd);
 			DateTime timeNow = Core.timer.Now();
 			//离开时间
