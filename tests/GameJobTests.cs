@@ -377,16 +377,18 @@ show Canvas/setup/menu/open");
             string second = GameRun.Play(save, "wait 0.3\ntap Canvas/setup/menu/menuBtn\nwait 0.4\ntap Canvas/setup/menu/open/exitBtn\nwait 0.3\nshow Canvas/panels/alert");
             Assert.Contains("signPlat:Facebook", second);
             Assert.Equal("Signed out of Facebook", Shown(second, "alert/bg/txt"));
-            string third = GameRun.Play(save, "wait 0.3\nshow Canvas/panels/signUI");
+            string third = GameRun.Play(save, "wait 0.3\nshow Canvas/panels/signUI\ntap Canvas/panels/signUI/plats/google\nwait 0.3\ntap Canvas/setup/menu/menuBtn\nwait 0.4\ntap Canvas/setup/menu/open/rankBtn");
             Assert.Contains("[show] Canvas/panels/signUI active=True", third);
+            Assert.Contains("GoogleHelpers(java): ShowLeaderboard highscores", third);
         }
 
         [Fact]
         public void SaveKeepsTheGameAndFallsBackToTheBackup()
         {
             string save = GameRun.AfterTutorial();
-            GameRun.Play(save, "tap Canvas/buyG/buy1Btn\nkey F3\nwait 0.2\ntap Canvas/setup/menu/menuBtn\ntap Canvas/setup/menu/open/voiceBtn\npause\nresume\nwait 0.2");
-            string output = GameRun.Play(save, "wait 1.2\nshow Canvas/allMoney\nshow Canvas/lvTxt\nshow Canvas/shipFewPanel/1/face\ntap Canvas/buyG/buy1Btn");
+            GameRun.Play(save, "tap Canvas/buyG/buy1Btn\nkey F3\nwait 1.2\ntap Canvas/spdBtn/btn\ntap Canvas/setup/menu/menuBtn\ntap Canvas/setup/menu/open/voiceBtn\npause\nresume\nwait 1.2");
+            string output = GameRun.Play(save, "show Canvas/spdTxt\nwait 1.2\nshow Canvas/allMoney\nshow Canvas/lvTxt\nshow Canvas/shipFewPanel/1/face\ntap Canvas/buyG/buy1Btn");
+            Assert.Contains("[show] Canvas/spdTxt active=True", output);
             string money = Shown(output, "allMoney/txt");
             Assert.Equal("4", Shown(output, "lvTxt"));
             Assert.Contains("[show] Canvas/shipFewPanel/1/face active=True", output);
