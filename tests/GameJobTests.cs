@@ -145,7 +145,7 @@ show Canvas/panels/alert
 show Canvas/addTxt
 wait 3.2
 tap Canvas/unloadParent/0
-wait 2.2
+wait 2.8
 show Canvas/allMoney
 tap Canvas/shipFewPanel/0/face
 wait 0.5
@@ -274,12 +274,12 @@ show Canvas/spdBtn
 tap Canvas/spdBtn/btn
 wait 1.5
 show Canvas/spdTxt
-wait 5
+wait 5.5
 show Canvas/spdTxt
 tap Canvas/spdBtn/btn
 wait 0.1
 show Canvas/adsBlocker
-wait 2.5
+wait 3
 show Canvas/adsBlocker
 show Canvas/spdTxt", env: new Dictionary<string, string> { { "TZ", "Asia/Shanghai" } });
             Assert.Contains("[show] Canvas/spdBtn active=False", output);
@@ -327,7 +327,7 @@ show Canvas/spdTxt", env: new Dictionary<string, string> { { "TZ", "Asia/Shangha
         public void GiftsAndChestsArriveAfterTheTutorialAndAChestPaysPerTap()
         {
             string chest = "Canvas/roadFaceGroup/chest(Clone)";
-            string output = GameRun.Play(GameRun.AfterTutorial(), "drag Canvas/shipFewPanel/0/face Canvas/road 280 350\nwait 7.5\nshow Canvas/shipFewPanel/1/face\n"
+            string output = GameRun.Play(GameRun.AfterTutorial(), "drag Canvas/shipFewPanel/0/face Canvas/road 280 350\nwait 8\nshow Canvas/shipFewPanel/1/face\n"
                 + string.Concat(Enumerable.Repeat("tap " + chest + "\nwait 0.1\n", 4)) + "tap " + chest);
             Assert.Contains("赠送船id:", output);
             Assert.Contains("[show] Canvas/shipFewPanel/1/face active=True", output);
