@@ -199,13 +199,18 @@ show Canvas/allMoney");
         [Fact]
         public void ANewBestShipShowsThePopupAndTheMallButton()
         {
-            string output = GameRun.Play(GameRun.AfterTutorial(), "show Canvas/buyG/mallBtn\nkey F2\nwait 0.1\nkey F2\nwait 0.7\ndrag Canvas/shipFewPanel/1/face Canvas/shipFewPanel/2/hit\nwait 1\nshow Canvas/panels/newShipUI\nshow Canvas/buyG/mallBtn");
+            string output = GameRun.Play(GameRun.AfterTutorial(), "show Canvas/buyG/mallBtn\n" + UnlockBest + "show Canvas/panels/newShipUI\nshow Canvas/buyG/mallBtn");
             Assert.Contains("[show] Canvas/buyG/mallBtn active=False", output);
             Assert.Equal("New ship unlocked", Shown(output, "newShipUI/nameTxt"));
             Assert.Contains("[show] Canvas/buyG/mallBtn active=True", output);
         }
 
         const string Mall = "Canvas/panels/mall/shipGroup/view/content/";
+
+        /// <summary>
+        /// Two gifted second-best ships merged into the best one: a new best, and the mall opens.
+        /// </summary>
+        const string UnlockBest = "key F2\nwait 0.1\nkey F2\nwait 0.7\ndrag Canvas/shipFewPanel/1/face Canvas/shipFewPanel/2/hit\nwait 1\n";
 
         [Fact]
         public void MallLocksSellsAtGrowingPricesAndDiscountsTheSaleShipForAnAd()
@@ -214,13 +219,7 @@ show Canvas/allMoney");
 key F3
 wait 0.2
 tap Canvas/panels/lvUpUI/btn
-key F2
-wait 0.1
-key F2
-wait 0.7
-drag Canvas/shipFewPanel/1/face Canvas/shipFewPanel/2/hit
-wait 1
-tap Canvas/panels/newShipUI/btn1
+" + UnlockBest + @"tap Canvas/panels/newShipUI/btn1
 tap Canvas/buyG/mallBtn
 wait 1.5
 show " + Mall + @"txtGroup/0
@@ -243,14 +242,7 @@ show " + Mall + @"txtGroup/8");
         [Fact]
         public void BuyingABiggerShipOffersAnAdUpgrade()
         {
-            string output = GameRun.Play(GameRun.AfterTutorial(), @"
-key F2
-wait 0.1
-key F2
-wait 0.7
-drag Canvas/shipFewPanel/1/face Canvas/shipFewPanel/2/hit
-wait 1
-tap Canvas/panels/newShipUI/btn1
+            string output = GameRun.Play(GameRun.AfterTutorial(), UnlockBest + @"tap Canvas/panels/newShipUI/btn1
 tap Canvas/buyG/mallBtn
 tap " + Mall + @"group/1/buyBtn
 wait 0.2
@@ -447,13 +439,7 @@ show Canvas/setup/menu/open");
 key F3
 wait 0.2
 tap Canvas/panels/lvUpUI/btn
-key F2
-wait 0.1
-key F2
-wait 0.7
-drag Canvas/shipFewPanel/1/face Canvas/shipFewPanel/2/hit
-wait 1
-tap Canvas/panels/newShipUI/btn1
+" + UnlockBest + @"tap Canvas/panels/newShipUI/btn1
 tap Canvas/buyG/mallBtn
 tap Canvas/panels/mall/closeBtn
 tap Canvas/buyG/mallBtn
