@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using framework.utils;
 using managers.protubfvo;
 using Xunit;
@@ -395,37 +391,12 @@ show Canvas/setup/menu/open");
         [Fact]
         public void AnalyticsPostsAFormAtLoginAndTutorialSteps()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            var received = new StringBuilder();
-            var server = new Thread(() =>
+            string output, posted;
+            using (var server = new LocalHttp())
             {
-                try
-                {
-                    while (true)
-                    {
-                        using (var client = listener.AcceptTcpClient())
-                        {
-                            var stream = client.GetStream();
-                            var buffer = new byte[8192];
-                            Thread.Sleep(100);
-                            int n = stream.Read(buffer, 0, buffer.Length);
-                            lock (received) received.Append(Encoding.UTF8.GetString(buffer, 0, n)).Append('\n');
-                            var reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
-                            stream.Write(reply, 0, reply.Length);
-                        }
-                    }
-                }
-                catch (Exception)
-                {
-                }
-            }) { IsBackground = true };
-            server.Start();
-            string output = GameRun.Play(GameRun.NewSave(), "wait 1.5", env: new Dictionary<string, string> { { "HTTP_PROXY", "http://127.0.0.1:" + port } });
-            listener.Stop();
-            string posted;
-            lock (received) posted = received.ToString();
+                output = GameRun.Play(GameRun.NewSave(), "wait 1.5", env: new Dictionary<string, string> { { "HTTP_PROXY", server.Url } });
+                posted = server.Received;
+            }
             Assert.Contains("POST http://analytics.example/index.php/Admin/Analysis/index", posted);
             Assert.Contains("loginGame=1", posted);
             Assert.Contains("completeClicks=1", posted);

@@ -1,11 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using component;
 using framework.gui;
 using framework.gui.canvas;
@@ -286,30 +282,8 @@ namespace Tests
         [Fact]
         public void LoadersReportCompleteOrError()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            new Thread(() =>
-            {
-                try
-                {
-                    while (true)
-                    {
-                        using (var client = listener.AcceptTcpClient())
-                        {
-                            var stream = client.GetStream();
-                            string request = new StreamReader(stream).ReadLine();
-                            string status = request.Contains("/missing") ? "404 Not Found" : "200 OK";
-                            var reply = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: 4\r\nConnection: close\r\n\r\nabcd");
-                            stream.Write(reply, 0, reply.Length);
-                        }
-                    }
-                }
-                catch (Exception)
-                {
-                }
-            }) { IsBackground = true }.Start();
-            string host = "http://127.0.0.1:" + port + "/";
+            using var server = new LocalHttp();
+            string host = server.Url + "/";
             var ok = new AbLoader(host, new AbItem("ui_ab12-2048"));
             var missing = new Loader(host + "missing");
             string okResult = null, missingResult = null;
@@ -317,7 +291,6 @@ namespace Tests
             missing.AddEventListener(com.jallevia.events.Event.ERROR, e => missingResult = e.type);
             Assert.True(Engine.Frames(10, () => okResult != null && missingResult != null));
             Assert.Equal(2048f, ok.bytesDownloaded);
-            listener.Stop();
         }
 
         [Fact]

@@ -15,7 +15,6 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitingOn;
-        internal bool done;
     }
 
     public static class PlayerLoop
@@ -361,7 +360,6 @@ namespace UnityEngine
                 co.waitingOn = top.Current;
                 return;
             }
-            co.done = true;
             coroutines.Remove(co);
         }
     }
