@@ -279,36 +279,49 @@ show Canvas/spdTxt", env: new Dictionary<string, string> { { "TZ", "Asia/Shangha
             Assert.Equal(2, Regex.Matches(output, "sound none|速度|admob: rewarded video shown").Count(m => m.Value == "admob: rewarded video shown"));
         }
 
-        static void SetBack(string save, double seconds, Action<PlayGame> change = null)
+        static void SetBack(string save, double seconds)
         {
             var vo = XFile.GetData<PlayGame>(Path.Combine(save, "data"), Key, Key2);
             vo.time = DateTime.Now.AddSeconds(-seconds).ToFileTimeUtc();
-            if (change != null) change(vo);
             XFile.SaveData(Path.Combine(save, "data"), vo, Key, Key2);
             XFile.SaveData(Path.Combine(save, "data1"), vo, Key, Key2);
         }
 
-        [Fact]
-        public void OfflineProfitIsPaidAfterAMinuteAway()
+        /// <summary>
+        /// A class of its own, so that its real minute of pause runs beside the other jobs.
+        /// </summary>
+        public class OfflineProfit
         {
-            string save = GameRun.AfterTutorial();
-            GameRun.Play(save, "drag Canvas/shipFewPanel/0/face Canvas/road 280 350");
-            SetBack(save, 600);
-            string output = GameRun.Play(save, "wait 1.2\nshow Canvas/panels/offlineProfitUI\nshow Canvas/allMoney\ntap Canvas/panels/offlineProfitUI/closeBtn\nwait 1.2\nshow Canvas/allMoney", env: new Dictionary<string, string> { { "TZ", "America/New_York" } });
-            Assert.Contains("[show] Canvas/panels/offlineProfitUI active=True", output);
-            double paid = Num(Shown(output, "offlineProfitUI/moneyTxt"));
-            Assert.InRange(paid, 1400, 1440);
-            var money = Money(output);
-            Assert.True(money[1] > money[0]);
+            const string PaidOnClose = "wait 1.2\nshow Canvas/panels/offlineProfitUI\nshow Canvas/allMoney\ntap Canvas/panels/offlineProfitUI/closeBtn\nwait 1.2\nshow Canvas/allMoney";
 
-            SetBack(save, 600);
-            string doubled = GameRun.Play(save, "tap Canvas/panels/offlineProfitUI/btn2\nwait 3\nshow Canvas/panels/offlineProfitUI");
-            Assert.Contains("admob: rewarded video shown", doubled);
-            Assert.Contains("[show] Canvas/panels/offlineProfitUI active=False", doubled);
+            static double Paid(string output)
+            {
+                Assert.Contains("[show] Canvas/panels/offlineProfitUI active=True", output);
+                var money = Money(output);
+                Assert.True(money[1] > money[0]);
+                return Num(Shown(output, "offlineProfitUI/moneyTxt"));
+            }
 
-            SetBack(save, 30);
-            string soon = GameRun.Play(save, "wait 0.3\nshow Canvas/panels/offlineProfitUI");
-            Assert.Contains("[show] Canvas/panels/offlineProfitUI active=False", soon);
+            [Fact]
+            public void IsPaidOnResumeOrLaunchAfterAMinuteAway()
+            {
+                string save = GameRun.AfterTutorial();
+                string resumed = GameRun.Play(save, "drag Canvas/shipFewPanel/0/face Canvas/road 280 350\npause\nwait 61\nresume\n" + PaidOnClose);
+                Assert.InRange(Paid(resumed), 140, 160);
+
+                SetBack(save, 600);
+                string launched = GameRun.Play(save, PaidOnClose, env: new Dictionary<string, string> { { "TZ", "America/New_York" } });
+                Assert.InRange(Paid(launched), 1400, 1440);
+
+                SetBack(save, 600);
+                string doubled = GameRun.Play(save, "tap Canvas/panels/offlineProfitUI/btn2\nwait 3\nshow Canvas/panels/offlineProfitUI");
+                Assert.Contains("admob: rewarded video shown", doubled);
+                Assert.Contains("[show] Canvas/panels/offlineProfitUI active=False", doubled);
+
+                SetBack(save, 30);
+                string soon = GameRun.Play(save, "wait 0.3\nshow Canvas/panels/offlineProfitUI");
+                Assert.Contains("[show] Canvas/panels/offlineProfitUI active=False", soon);
+            }
         }
 
         [Fact]

@@ -1,7 +1,8 @@
 // The start of the game: a console program that does the engine's part. It builds the scene the
 // game's scripts look up (with the settings of src/Data/settings.json), adds Main (or the
-// MonoBehaviour named by --start), runs real-time frames and feeds typed commands as input:
-// tap PATH, drag FROM TO [X Y], key F1, wait SECONDS, pause, resume, show PATH, quit.
+// MonoBehaviour named by --start), runs real-time frames (none while paused) and feeds typed
+// commands as input: tap PATH, drag FROM TO [X Y], key F1, wait SECONDS, pause, resume, show PATH,
+// quit.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -103,7 +104,7 @@ public static class Player
                 }
                 if (frameStart >= waitUntil && lines.IsCompleted) return;
             }
-            PlayerLoop.Frame();
+            if (!PlayerLoop.paused) PlayerLoop.Frame();
             int rest = 16 - (int)((clock.Elapsed.TotalSeconds - frameStart) * 1000);
             if (rest > 0) Thread.Sleep(rest);
         }

@@ -26,6 +26,12 @@ namespace UnityEngine
         static readonly List<(float due, Action action)> scheduled = new List<(float, Action)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static readonly Stopwatch clock = Stopwatch.StartNew();
+        static double pausedFor, pausedSince = -1;
+
+        /// <summary>
+        /// Between SendPause(true) and SendPause(false): the app gets no frames.
+        /// </summary>
+        public static bool paused { get { return pausedSince >= 0; } }
 
         /// <summary>
         /// Called at the end of each frame (sound output, tweens); set by the stand-ins.
@@ -41,10 +47,11 @@ namespace UnityEngine
 
         /// <summary>
         /// Runs one frame: Start and Update, due Invokes, coroutines, tweens, then the end of frame.
+        /// Game time leaves out the spans the app was paused.
         /// </summary>
         public static void Frame()
         {
-            float now = (float)clock.Elapsed.TotalSeconds;
+            float now = (float)(clock.Elapsed.TotalSeconds - pausedFor);
             Time.deltaTime = frameCount == 0 ? 0 : now - Time.time;
             Time.time = now;
             frameCount++;
@@ -101,7 +108,17 @@ namespace UnityEngine
 
         public static void SendFocus(bool focus) { Broadcast("OnApplicationFocus", focus); }
 
-        public static void SendPause(bool pause) { Broadcast("OnApplicationPause", pause); }
+        public static void SendPause(bool pause)
+        {
+            double now = clock.Elapsed.TotalSeconds;
+            if (pause && !paused) pausedSince = now;
+            if (!pause && paused)
+            {
+                pausedFor += now - pausedSince;
+                pausedSince = -1;
+            }
+            Broadcast("OnApplicationPause", pause);
+        }
 
         public static void Quit() { Broadcast("OnApplicationQuit"); }
 
