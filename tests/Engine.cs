@@ -28,11 +28,13 @@ namespace Tests
             {
                 if (ready) return;
                 Application.dataPath = Player.FindSrc();
-                Application.persistentDataPath = GameRun.NewSave();
+                Application.persistentDataPath = Directory.CreateTempSubdirectory("game-").FullName;
                 var settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(Application.dataPath, "Data", "settings.json"))).RootElement;
                 Player.BuildScene(settings, 8, Player.BuildPrefabs(settings));
                 framework.Core.Init();
                 Proxies.data.Init();
+                // The clock file that Core.Init writes there is read by no test.
+                Directory.Delete(Application.persistentDataPath, true);
                 ready = true;
             }
         }

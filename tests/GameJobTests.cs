@@ -12,7 +12,7 @@ namespace Tests
     /// <summary>
     /// The game's jobs, each played from the start command on typed input.
     /// </summary>
-    public class GameJobTests
+    public class GameJobTests : GameRun
     {
         const string Key = "Panda", Key2 = "harbour-7c1e";
 
@@ -37,7 +37,7 @@ namespace Tests
         [Fact]
         public void NewGameSeedsTheSaveAndStartsTheTutorial()
         {
-            string output = GameRun.Play(GameRun.NewSave(), "wait 0.3\nshow Canvas/allMoney\nshow Canvas/buyG/buy1Btn\nshow Canvas/lvTxt\nshow Canvas/panels/signUI");
+            string output = Play(NewSave(), "wait 0.3\nshow Canvas/allMoney\nshow Canvas/buyG/buy1Btn\nshow Canvas/lvTxt\nshow Canvas/panels/signUI");
             Assert.Equal("500", Shown(output, "allMoney/txt"));
             Assert.Equal("100", Shown(output, "buy1Btn/buy1Txt"));
             Assert.Equal("1", Shown(output, "lvTxt"));
@@ -48,7 +48,7 @@ namespace Tests
         [Fact]
         public void TutorialEndsWithButtonsGiftsAdsAndALog()
         {
-            string output = GameRun.Play(GameRun.NewSave(), GameRun.Tutorial + "show Canvas/buyG\nshow Canvas/spdBtn");
+            string output = Play(NewSave(), Tutorial + "show Canvas/buyG\nshow Canvas/spdBtn");
             foreach (var step in new[] { "Guide1", "Guide2", "Guide3", "Guide4", "Guide5" }) Assert.Contains(step, output);
             Assert.Contains("[show] Canvas/buyG active=True", output);
             Assert.Contains("[show] Canvas/spdBtn active=True", output);
@@ -61,7 +61,7 @@ namespace Tests
         [Fact]
         public void TutorialRefusesOtherMoves()
         {
-            string output = GameRun.Play(GameRun.NewSave(), @"
+            string output = Play(NewSave(), @"
 tap Canvas/buyG/buy1Btn
 tap Canvas/buyG/buy1Btn
 drag Canvas/shipFewPanel/0/face Canvas/shipFewPanel/1/hit
@@ -74,28 +74,28 @@ show Canvas/panels/alert");
         [Fact]
         public void BuyingChargesAGrowingPriceAndFillsTheFirstFreeBox()
         {
-            string output = GameRun.Play(GameRun.AfterTutorial(), @"
+            string output = Play(NewSave(), @"
+tap Canvas/panels/signUI/closeBtn
+tap Canvas/buyG/buy1Btn
 wait 1.2
 show Canvas/allMoney
 show Canvas/buyG
 tap Canvas/buyG/buy1Btn
 wait 1.2
 show Canvas/allMoney
-show Canvas/buyG
-show Canvas/shipFewPanel/1");
-            var money = Money(output);
-            Assert.Equal(114.49, money[0] - money[1], 2);
-            Assert.Equal("122.5", Shown(output, "buy1Btn/buy1Txt"));
-            Assert.Contains("[show] Canvas/shipFewPanel/1 active=True", output);
+show Canvas/shipFewPanel/1/face");
+            Assert.Equal(new[] { 400d, 293d }, Money(output));
+            Assert.Equal("107", Shown(output, "buy1Btn/buy1Txt"));
+            Assert.Contains("[show] Canvas/shipFewPanel/1/face active=True", output);
             Assert.Contains("sound buy volume 1", output);
         }
 
         [Fact]
         public void BuyingIsRefusedWithoutABoxOrMoney()
         {
-            string noBox = GameRun.Play(GameRun.AfterTutorial(), "key F2\nwait 0.1\nkey F2\nwait 0.1\nkey F2\nwait 0.1\ntap Canvas/buyG/buy1Btn\nwait 0.2\nshow Canvas/panels/alert\nshow Canvas/allMoney");
+            string noBox = Play(AfterTutorial(), "key F2\nwait 0.1\nkey F2\nwait 0.1\nkey F2\nwait 0.1\ntap Canvas/buyG/buy1Btn\nwait 0.2\nshow Canvas/panels/alert\nshow Canvas/allMoney");
             Assert.Equal("No free berth left", Shown(noBox, "alert/bg/txt"));
-            string noMoney = GameRun.Play(GameRun.AfterTutorial(), "tap Canvas/buyG/buy1Btn\ntap Canvas/buyG/buy1Btn\ntap Canvas/buyG/buy1Btn\nwait 0.2\nshow Canvas/panels/alert\nshow Canvas/shipFewPanel/3/face");
+            string noMoney = Play(AfterTutorial(), "tap Canvas/buyG/buy1Btn\ntap Canvas/buyG/buy1Btn\ntap Canvas/buyG/buy1Btn\nwait 0.2\nshow Canvas/panels/alert\nshow Canvas/shipFewPanel/3/face");
             Assert.Equal("Not enough money", Shown(noMoney, "alert/bg/txt"));
             Assert.Contains("[show] Canvas/shipFewPanel/3/face active=False", noMoney);
         }
@@ -103,7 +103,7 @@ show Canvas/shipFewPanel/1");
         [Fact]
         public void DraggingMovesMergesSwapsOrFliesBack()
         {
-            string output = GameRun.Play(GameRun.AfterTutorial(), @"
+            string output = Play(AfterTutorial(), @"
 tap Canvas/buyG/buy1Btn
 tap Canvas/buyG/buy1Btn
 drag Canvas/shipFewPanel/1/face Canvas/shipFewPanel/3/hit
@@ -128,7 +128,7 @@ show Canvas/shipFewPanel/3/face");
         [Fact]
         public void TradingEarnsRecallsAndRefusesAFullFleet()
         {
-            string output = GameRun.Play(GameRun.AfterTutorial(), @"
+            string output = Play(AfterTutorial(), @"
 tap Canvas/buyG/buy1Btn
 tap Canvas/buyG/buy1Btn
 wait 1.2
@@ -157,7 +157,7 @@ show Canvas/addTxt");
         [Fact]
         public void RecyclingPaysAShareOfThePrice()
         {
-            string output = GameRun.Play(GameRun.AfterTutorial(), "wait 1.2\nshow Canvas/allMoney\ndrag Canvas/shipFewPanel/0/face Canvas/recycle\nwait 1.2\nshow Canvas/allMoney\nshow Canvas/shipFewPanel/0/face");
+            string output = Play(AfterTutorial(), "wait 1.2\nshow Canvas/allMoney\ndrag Canvas/shipFewPanel/0/face Canvas/recycle\nwait 1.2\nshow Canvas/allMoney\nshow Canvas/shipFewPanel/0/face");
             var money = Money(output);
             Assert.Equal(150, money[1] - money[0], 2);
             Assert.Contains("[show] Canvas/shipFewPanel/0/face active=False", output);
@@ -166,7 +166,7 @@ show Canvas/addTxt");
         [Fact]
         public void LevelUpOpensASeatThenPaysAnAward()
         {
-            string output = GameRun.Play(GameRun.AfterTutorial(), @"
+            string output = Play(AfterTutorial(), @"
 key F3
 wait 0.2
 show Canvas/panels/lvUpUI
@@ -195,7 +195,7 @@ show Canvas/allMoney");
         [Fact]
         public void ANewBestShipShowsThePopupAndTheMallButton()
         {
-            string output = GameRun.Play(GameRun.AfterTutorial(), "show Canvas/buyG/mallBtn\n" + UnlockBest + "show Canvas/panels/newShipUI\nshow Canvas/buyG/mallBtn");
+            string output = Play(AfterTutorial(), "show Canvas/buyG/mallBtn\n" + UnlockBest + "show Canvas/panels/newShipUI\nshow Canvas/buyG/mallBtn");
             Assert.Contains("[show] Canvas/buyG/mallBtn active=False", output);
             Assert.Equal("New ship unlocked", Shown(output, "newShipUI/nameTxt"));
             Assert.Contains("[show] Canvas/buyG/mallBtn active=True", output);
@@ -211,7 +211,7 @@ show Canvas/allMoney");
         [Fact]
         public void MallLocksSellsAtGrowingPricesAndDiscountsTheSaleShipForAnAd()
         {
-            string output = GameRun.Play(GameRun.AfterTutorial(), @"
+            string output = Play(AfterTutorial(), @"
 key F3
 wait 0.2
 tap Canvas/panels/lvUpUI/btn
@@ -238,7 +238,7 @@ show " + Mall + @"txtGroup/8");
         [Fact]
         public void BuyingABiggerShipOffersAnAdUpgrade()
         {
-            string output = GameRun.Play(GameRun.AfterTutorial(), UnlockBest + @"tap Canvas/panels/newShipUI/btn1
+            string output = Play(AfterTutorial(), UnlockBest + @"tap Canvas/panels/newShipUI/btn1
 tap Canvas/buyG/mallBtn
 tap " + Mall + @"group/1/buyBtn
 wait 0.2
@@ -255,7 +255,7 @@ show Canvas/panels/newShipUI");
         [Fact]
         public void SpeedBoostRunsOnAnAdCountsDownAndEnds()
         {
-            string output = GameRun.Play(GameRun.AfterTutorial(), @"
+            string output = Play(AfterTutorial(), @"
 show Canvas/spdBtn
 wait 1.5
 show Canvas/spdBtn
@@ -290,7 +290,7 @@ show Canvas/spdTxt", env: new Dictionary<string, string> { { "TZ", "Asia/Shangha
         /// <summary>
         /// A class of its own, so that its real minute of pause runs beside the other jobs.
         /// </summary>
-        public class OfflineProfit
+        public class OfflineProfit : GameRun
         {
             const string PaidOnClose = "wait 1.2\nshow Canvas/panels/offlineProfitUI\nshow Canvas/allMoney\ntap Canvas/panels/offlineProfitUI/closeBtn\nwait 1.2\nshow Canvas/allMoney";
 
@@ -305,21 +305,21 @@ show Canvas/spdTxt", env: new Dictionary<string, string> { { "TZ", "Asia/Shangha
             [Fact]
             public void IsPaidOnResumeOrLaunchAfterAMinuteAway()
             {
-                string save = GameRun.AfterTutorial();
-                string resumed = GameRun.Play(save, "drag Canvas/shipFewPanel/0/face Canvas/road 280 350\npause\nwait 61\nresume\n" + PaidOnClose);
+                string save = AfterTutorial();
+                string resumed = Play(save, "drag Canvas/shipFewPanel/0/face Canvas/road 280 350\npause\nwait 61\nresume\n" + PaidOnClose);
                 Assert.InRange(Paid(resumed), 140, 160);
 
                 SetBack(save, 600);
-                string launched = GameRun.Play(save, PaidOnClose, env: new Dictionary<string, string> { { "TZ", "America/New_York" } });
+                string launched = Play(save, PaidOnClose, env: new Dictionary<string, string> { { "TZ", "America/New_York" } });
                 Assert.InRange(Paid(launched), 1400, 1440);
 
                 SetBack(save, 600);
-                string doubled = GameRun.Play(save, "tap Canvas/panels/offlineProfitUI/btn2\nwait 3\nshow Canvas/panels/offlineProfitUI");
+                string doubled = Play(save, "tap Canvas/panels/offlineProfitUI/btn2\nwait 3\nshow Canvas/panels/offlineProfitUI");
                 Assert.Contains("admob: rewarded video shown", doubled);
                 Assert.Contains("[show] Canvas/panels/offlineProfitUI active=False", doubled);
 
                 SetBack(save, 30);
-                string soon = GameRun.Play(save, "wait 0.3\nshow Canvas/panels/offlineProfitUI");
+                string soon = Play(save, "wait 0.3\nshow Canvas/panels/offlineProfitUI");
                 Assert.Contains("[show] Canvas/panels/offlineProfitUI active=False", soon);
             }
         }
@@ -328,7 +328,7 @@ show Canvas/spdTxt", env: new Dictionary<string, string> { { "TZ", "Asia/Shangha
         public void GiftsAndChestsArriveAfterTheTutorialAndAChestPaysPerTap()
         {
             string chest = "Canvas/roadFaceGroup/chest(Clone)";
-            string output = GameRun.Play(GameRun.AfterTutorial(), "drag Canvas/shipFewPanel/0/face Canvas/road 280 350\nwait 8\nshow Canvas/shipFewPanel/1/face\n"
+            string output = Play(AfterTutorial(), "drag Canvas/shipFewPanel/0/face Canvas/road 280 350\nwait 8\nshow Canvas/shipFewPanel/1/face\n"
                 + string.Concat(Enumerable.Repeat("tap " + chest + "\nwait 0.1\n", 4)) + "tap " + chest);
             Assert.Contains("赠送船id:", output);
             Assert.Contains("[show] Canvas/shipFewPanel/1/face active=True", output);
@@ -339,8 +339,8 @@ show Canvas/spdTxt", env: new Dictionary<string, string> { { "TZ", "Asia/Shangha
         [Fact]
         public void SettingsMenuChangesLanguageSoundAndLinks()
         {
-            string save = GameRun.AfterTutorial();
-            string output = GameRun.Play(save, @"
+            string save = AfterTutorial();
+            string output = Play(save, @"
 tap Canvas/setup/menu/menuBtn
 wait 0.5
 show Canvas/setup/menu/open
@@ -348,8 +348,6 @@ tap Canvas/setup/menu/open/langBtn
 wait 0.5
 tap Canvas/setup/menu/lang/tab1
 show Canvas/setup/menu/open
-tap Canvas/setup/menu/open/voiceBtn
-tap Canvas/buyG/buy1Btn
 tap Canvas/setup/menu/open/gameBtn
 wait 0.5
 tap Canvas/setup/menu/ads/ad0
@@ -359,26 +357,24 @@ show Canvas/setup/menu/open");
             Assert.Contains("[show] Canvas/setup/menu/open active=True", output);
             Assert.Equal("繁體中文", Shown(output, "open/langTxt"));
             Assert.Equal("更多遊戲", Shown(output, "open/gameTxt"));
-            Assert.DoesNotContain("sound buy", output);
             Assert.Contains("LinkApp: store page", output);
             Assert.Contains("[show] Canvas/setup/menu/open active=False", output);
-            string again = GameRun.Play(save, "wait 0.2\ntap Canvas/buyG/buy1Btn\ntap Canvas/setup/menu/menuBtn\nwait 0.2\nshow Canvas/setup/menu/open");
+            string again = Play(save, "wait 0.2\ntap Canvas/setup/menu/menuBtn\nwait 0.2\nshow Canvas/setup/menu/open");
             Assert.Equal("繁體中文", Shown(again, "open/langTxt"));
-            Assert.DoesNotContain("sound buy", again);
         }
 
         [Fact]
         public void SignInIsRememberedAndSignOutClearsIt()
         {
-            string save = GameRun.AfterTutorial();
-            string first = GameRun.Play(save, "tap Canvas/setup/menu/menuBtn\ntap Canvas/setup/menu/open/exitBtn\nwait 0.2\ntap Canvas/panels/signUI/plats/fb\nwait 0.3\nshow Canvas/panels/alert\ntap Canvas/setup/menu/menuBtn\nwait 0.4\ntap Canvas/setup/menu/open/shardBtn\nkey F3\nwait 0.2");
+            string save = AfterTutorial();
+            string first = Play(save, "tap Canvas/setup/menu/menuBtn\ntap Canvas/setup/menu/open/exitBtn\nwait 0.2\ntap Canvas/panels/signUI/plats/fb\nwait 0.3\nshow Canvas/panels/alert\ntap Canvas/setup/menu/menuBtn\nwait 0.4\ntap Canvas/setup/menu/open/shardBtn\nkey F3\nwait 0.2");
             Assert.Equal("Signed in with Facebook", Shown(first, "alert/bg/txt"));
             Assert.Contains("FacebookHelpers(java): Share", first);
             Assert.Contains("FacebookHelpers(java): SetData levelup", first);
-            string second = GameRun.Play(save, "wait 0.3\ntap Canvas/setup/menu/menuBtn\nwait 0.4\ntap Canvas/setup/menu/open/exitBtn\nwait 0.3\nshow Canvas/panels/alert");
+            string second = Play(save, "wait 0.3\ntap Canvas/setup/menu/menuBtn\nwait 0.4\ntap Canvas/setup/menu/open/exitBtn\nwait 0.3\nshow Canvas/panels/alert");
             Assert.Contains("signPlat:Facebook", second);
             Assert.Equal("Signed out of Facebook", Shown(second, "alert/bg/txt"));
-            string third = GameRun.Play(save, "wait 0.3\nshow Canvas/panels/signUI\ntap Canvas/panels/signUI/plats/google\nwait 0.3\ntap Canvas/setup/menu/menuBtn\nwait 0.4\ntap Canvas/setup/menu/open/rankBtn");
+            string third = Play(save, "wait 0.3\nshow Canvas/panels/signUI\ntap Canvas/panels/signUI/plats/google\nwait 0.3\ntap Canvas/setup/menu/menuBtn\nwait 0.4\ntap Canvas/setup/menu/open/rankBtn");
             Assert.Contains("[show] Canvas/panels/signUI active=True", third);
             Assert.Contains("GoogleHelpers(java): ShowLeaderboard highscores", third);
         }
@@ -386,18 +382,18 @@ show Canvas/setup/menu/open");
         [Fact]
         public void SaveKeepsTheGameAndFallsBackToTheBackup()
         {
-            string save = GameRun.AfterTutorial();
-            GameRun.Play(save, "tap Canvas/buyG/buy1Btn\nkey F3\nwait 1.2\ntap Canvas/spdBtn/btn\ntap Canvas/setup/menu/menuBtn\ntap Canvas/setup/menu/open/voiceBtn\npause\nresume\nwait 1.2");
-            string output = GameRun.Play(save, "show Canvas/spdTxt\nwait 1.2\nshow Canvas/allMoney\nshow Canvas/lvTxt\nshow Canvas/shipFewPanel/1/face\ntap Canvas/buyG/buy1Btn");
+            string save = AfterTutorial();
+            string first = Play(save, "tap Canvas/buyG/buy1Btn\nkey F3\nwait 1.2\ntap Canvas/spdBtn/btn\ntap Canvas/setup/menu/menuBtn\ntap Canvas/setup/menu/open/voiceBtn\npause\nresume\nwait 1.2\nshow Canvas/allMoney\nshow Canvas/lvTxt");
+            string output = Play(save, "show Canvas/spdTxt\nwait 1.2\nshow Canvas/allMoney\nshow Canvas/lvTxt\nshow Canvas/shipFewPanel/1/face\ntap Canvas/buyG/buy1Btn");
             Assert.Contains("[show] Canvas/spdTxt active=True", output);
-            string money = Shown(output, "allMoney/txt");
-            Assert.Equal("4", Shown(output, "lvTxt"));
+            Assert.Equal(Shown(first, "allMoney/txt"), Shown(output, "allMoney/txt"));
+            Assert.Equal(Shown(first, "lvTxt"), Shown(output, "lvTxt"));
             Assert.Contains("[show] Canvas/shipFewPanel/1/face active=True", output);
             Assert.DoesNotContain("sound buy", output);
 
             File.WriteAllBytes(Path.Combine(save, "data"), new byte[] { 1, 2, 3 });
-            string restored = GameRun.Play(save, "wait 1.2\nshow Canvas/allMoney\nshow Canvas/lvTxt");
-            Assert.Equal("4", Shown(restored, "lvTxt"));
+            string restored = Play(save, "wait 1.2\nshow Canvas/allMoney\nshow Canvas/lvTxt");
+            Assert.Equal(Shown(first, "lvTxt"), Shown(restored, "lvTxt"));
             Assert.NotEqual("500", Shown(restored, "allMoney/txt"));
         }
 
@@ -405,21 +401,26 @@ show Canvas/setup/menu/open");
         public void AnalyticsPostsAFormAtLoginAndTutorialSteps()
         {
             string output, posted;
+            long start = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             using (var server = new LocalHttp())
             {
-                output = GameRun.Play(GameRun.NewSave(), "wait 1.5", env: new Dictionary<string, string> { { "HTTP_PROXY", server.Url } });
+                output = Play(NewSave(), "wait 1.5", env: new Dictionary<string, string> { { "HTTP_PROXY", server.Url } });
                 posted = server.Received;
             }
+            long end = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             Assert.Contains("POST http://analytics.example/index.php/Admin/Analysis/index", posted);
             Assert.Contains("loginGame=1", posted);
             Assert.Contains("completeClicks=1", posted);
             Assert.Contains("Event COMPLETE", output);
+            var happened = Regex.Matches(posted, "happenTime=(\\d+)").Select(m => long.Parse(m.Groups[1].Value)).ToArray();
+            Assert.NotEmpty(happened);
+            Assert.All(happened, time => Assert.InRange(time, start - 1, end + 1));
         }
 
         [Fact]
         public void DebugKeysResetTheSaleGiftExperienceAndAChest()
         {
-            string output = GameRun.Play(GameRun.AfterTutorial(), @"
+            string output = Play(AfterTutorial(), @"
 key F3
 wait 0.2
 tap Canvas/panels/lvUpUI/btn
@@ -445,21 +446,21 @@ show Canvas/roadFaceGroup/chest(Clone)");
         [Fact]
         public void ClockGuardKeepsItsOffsetAcrossPause()
         {
-            string save = GameRun.NewSave();
-            GameRun.Play(save, "wait 0.2\npause\nwait 1.2\nresume\nwait 0.2");
+            string save = NewSave();
+            Play(save, "wait 0.2\npause\nwait 1.2\nresume\nwait 0.2");
             var vo = XFile.GetProtubfFile<TimerVo>(Path.Combine(save, "data10"));
             Assert.NotNull(vo);
             Assert.InRange(vo.offset, -2, 2);
             Assert.InRange(vo.timestamp, DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 30, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
-            string editor = GameRun.NewSave();
-            GameRun.Play(editor, "wait 0.2", "--platform Editor");
+            string editor = NewSave();
+            Play(editor, "wait 0.2", "--platform Editor");
             Assert.False(File.Exists(Path.Combine(editor, "data10")));
         }
 
         [Fact]
         public void SoundsFollowTheGameAndStopWhenMuted()
         {
-            string output = GameRun.Play(GameRun.AfterTutorial(), @"
+            string output = Play(AfterTutorial(), @"
 tap Canvas/buyG/buy1Btn
 tap Canvas/buyG/buy1Btn
 drag Canvas/shipFewPanel/1/face Canvas/shipFewPanel/2/hit

@@ -2,20 +2,34 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 namespace Tests
 {
     /// <summary>
     /// Runs the built Player as its own process: one game, its own save folder, commands on
-    /// standard input; returns what it printed.
+    /// standard input; returns what it printed. The base of the tests that make save folders: each
+    /// test's folders are deleted when it ends.
     /// </summary>
-    public static class GameRun
+    public abstract class GameRun : IDisposable
     {
-        public static string NewSave()
+        /// <summary>
+        /// Every run's web requests go to this loopback server, not to the hosts the game names.
+        /// </summary>
+        static readonly LocalHttp proxy = new LocalHttp();
+
+        readonly List<string> saves = new List<string>();
+
+        public string NewSave()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = Directory.CreateTempSubdirectory("game-").FullName;
+            saves.Add(dir);
             return dir;
+        }
+
+        public void Dispose()
+        {
+            foreach (var dir in saves) Directory.Delete(dir, true);
         }
 
         public static string Play(string save, string commands, string args = "", Dictionary<string, string> env = null, string cwd = null)
@@ -29,6 +43,7 @@ namespace Tests
                 UseShellExecute = false,
             };
             if (cwd != null) info.WorkingDirectory = cwd;
+            info.Environment["HTTP_PROXY"] = proxy.Url;
             if (env != null)
             {
                 foreach (var pair in env) info.Environment[pair.Key] = pair.Value;
@@ -63,24 +78,28 @@ tap Canvas/shipFewPanel/0/face
 wait 0.5
 ";
 
-        static string finished;
+        /// <summary>
+        /// The save files of a game whose tutorial is done, played once.
+        /// </summary>
+        static Dictionary<string, byte[]> finished;
 
         /// <summary>
         /// A save folder holding a game whose tutorial is done.
         /// </summary>
-        public static string AfterTutorial()
+        public string AfterTutorial()
         {
             lock (typeof(GameRun))
             {
                 if (finished == null)
                 {
-                    finished = NewSave();
-                    string output = Play(finished, Tutorial);
+                    string dir = NewSave();
+                    string output = Play(dir, Tutorial);
                     if (!output.Contains("LogCompletedTutorial")) throw new Exception("tutorial did not finish:\n" + output);
+                    finished = Directory.GetFiles(dir).ToDictionary(Path.GetFileName, File.ReadAllBytes);
                 }
             }
             string save = NewSave();
-            foreach (var file in Directory.GetFiles(finished)) File.Copy(file, Path.Combine(save, Path.GetFileName(file)));
+            foreach (var file in finished) File.WriteAllBytes(Path.Combine(save, file.Key), file.Value);
             return save;
         }
     }

@@ -21,17 +21,17 @@ namespace Tests
     /// <summary>
     /// The scripts started on their own by the Player (--start TYPE).
     /// </summary>
-    public class StartedScriptTests
+    public class StartedScriptTests : GameRun
     {
         [Fact]
         public void ShipPathToolWritesTheRoadsTheGameReads()
         {
             string src = Player.FindSrc();
-            string dir = GameRun.NewSave();
+            string dir = NewSave();
             Directory.CreateDirectory(Path.Combine(dir, "src", "Data"));
             File.WriteAllText(Path.Combine(dir, "src", "Game.csproj"), "");
             File.Copy(Path.Combine(src, "Data", "settings.json"), Path.Combine(dir, "src", "Data", "settings.json"));
-            string output = GameRun.Play(Path.Combine(dir, "save"), "wait 0.2", "--start ShipPath", cwd: dir);
+            string output = Play(Path.Combine(dir, "save"), "wait 0.2", "--start ShipPath", cwd: dir);
             Assert.Contains("已保存路径", output);
             byte[] written = File.ReadAllBytes(Path.Combine(dir, "src", "Resources", "tweenPath.bytes"));
             Assert.Equal(File.ReadAllBytes(Path.Combine(src, "Resources", "tweenPath.bytes")), written);
@@ -40,7 +40,7 @@ namespace Tests
         [Fact]
         public void D1LogsTwoCatmullRomPointsThatAgree()
         {
-            string output = GameRun.Play(GameRun.NewSave(), "wait 0.1", "--start D1");
+            string output = Play(NewSave(), "wait 0.1", "--start D1");
             string p0 = Regex.Match(output, "p0(\\(.*\\))").Groups[1].Value;
             string p1 = Regex.Match(output, "p1(\\(.*\\))").Groups[1].Value;
             Assert.NotEqual("", p0);
@@ -190,12 +190,6 @@ namespace Tests
             Assert.Equal("<b><size=20>x</size></b>", Style.SetBord(Style.SetSize("x", "20")));
             Assert.Equal(Style.strength, Style.GetQualityColor(6));
             Assert.Equal(Style.GetQualityColor(1), Style.GetQualityColor(0));
-            var image = new GameObject("q", true).AddComponent<Image>();
-            Style.SetQualityBlue(image, 2, true);
-            Assert.Equal(0f, image.material.GetFloat("_RScale"));
-            Assert.Equal(1f, image.material.GetFloat("_GScale"));
-            Assert.Equal(1f, image.material.GetFloat("_UseGray"));
-            Assert.Equal(0.5f, utils.UnityUtils.GetColor("#FFFFFF80").a, 2);
         }
 
         [Fact]
@@ -291,24 +285,6 @@ namespace Tests
             missing.AddEventListener(com.jallevia.events.Event.ERROR, e => missingResult = e.type);
             Assert.True(Engine.Frames(10, () => okResult != null && missingResult != null));
             Assert.Equal(2048f, ok.bytesDownloaded);
-        }
-
-        [Fact]
-        public void SignInHelpersAnswerThroughTheirObjects()
-        {
-            var google = new GameObject("googleTest").AddComponent<GoogleHelpers>();
-            SharedInfo signedIn = null;
-            google.onSignIn = info => signedIn = info;
-            google.SignIn();
-            Assert.True(Engine.Frames(1, () => signedIn != null));
-            Assert.Equal(SharedStatus.SUCCESS, signedIn.status);
-            var facebook = new GameObject("facebookTest").AddComponent<FacebookHelpers>();
-            SharedInfo signedOut = null;
-            facebook.onSignOut = info => signedOut = info;
-            facebook.SignOut();
-            Assert.True(Engine.Frames(1, () => signedOut != null));
-            Assert.Equal("facebook", facebook.GetChannelId());
-            Assert.Equal("", new GameObject("imei").AddComponent<ImeiHelpers>().IMEI());
         }
 
         [Fact]

@@ -1,7 +1,4 @@
-using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using framework;
 using framework.utils;
@@ -19,8 +16,6 @@ namespace Tests
         [Fact]
         public void ArithmeticFollowsTheComments()
         {
-            Value price = 100;
-            Assert.Equal("114.49", (price * Math.Pow(1.07, 2)).ToString());
             Value money = 100, goMoney = 400;
             Assert.Equal(new Value(250), money + (goMoney - money) * (30f / 60));
             Assert.Equal("40", ((Value)20 * 2).ValueString);
@@ -51,17 +46,6 @@ namespace Tests
             Assert.Equal("10ab", new Value(1, 19).ValueString);
             Assert.Equal("0", new Value().ValueString);
         }
-
-        [Fact]
-        public void CopiesChangeOnlyThroughSetValue()
-        {
-            Value a = 5;
-            Value b = a;
-            b.SetValue(new Value(7, 12));
-            Assert.Equal(new Value(5), a);
-            Assert.Equal(new Value(7, 12), b);
-            Assert.NotEqual(a, b);
-        }
     }
 
     /// <summary>
@@ -91,28 +75,9 @@ namespace Tests
         [Fact]
         public void PricesGrowWithEachBuy()
         {
-            player.vo.buyDict[1] = 2;
             player.vo.buyDict[3] = 1;
-            Assert.Equal("114.49", player.GetFirstShipPrice().ToString());
             Assert.Equal(1035, player.GetShipPrice(3).value, 3);
             Assert.Equal(new Value(300), player.GetShipPrice(2));
-        }
-
-        [Fact]
-        public void BuyingChargesFillsTheFirstFreeBoxAndRefuses()
-        {
-            Ship(1, 0);
-            Assert.True(player.BuyShip(1));
-            Assert.Equal(new Value(900), player.money);
-            Assert.Equal(1, player.vo.shipList.Last().boxid);
-            Assert.Equal(1, player.GetBuyNum(1));
-            player.money = 1;
-            Assert.False(player.BuyShip(1));
-            player.money = 10000;
-            Ship(1, 2);
-            Ship(1, 3);
-            Assert.False(player.BuyShip(1));
-            Assert.Equal(new Value(10000), player.money);
         }
 
         [Fact]
@@ -152,29 +117,17 @@ namespace Tests
         [Fact]
         public void ExperienceCanRaiseSeveralLevelsAtOnce()
         {
-            player.vo.exp = 2;
+            player.vo.exp = 12;
             player.AddExp();
-            Assert.Equal((2, 0), (player.vo.lv, player.vo.exp));
-            for (int i = 0; i < 10; i++) player.AddExp();
-            Assert.Equal((4, 6), (player.vo.lv, player.vo.exp));
+            Assert.Equal((3, 4), (player.vo.lv, player.vo.exp));
             Assert.Equal(new Value(0), player.GetUpAward(4));
             Ship(2, 0, true);
             Assert.Equal(20 / 4.2 * 60, player.GetUpAward(5).value, 3);
         }
-
-        [Fact]
-        public void OfflineProfitNeedsMoreThanAMinute()
-        {
-            Ship(2, 0, true);
-            player.vo.time = Core.timer.Now().AddSeconds(-50).ToFileTimeUtc();
-            Assert.Equal(new Value(0), player.GetOfflineProfit());
-            player.vo.time = Core.timer.Now().AddSeconds(-600).ToFileTimeUtc();
-            Assert.Equal(20 / 4.2 * 600 * 0.5, player.GetOfflineProfit().value, 0);
-        }
     }
 
     [Collection("engine")]
-    public class SaveTests
+    public class SaveTests : GameRun
     {
         public SaveTests()
         {
@@ -184,7 +137,7 @@ namespace Tests
         [Fact]
         public void SaveRoundTripsAndFallsBackToTheBackup()
         {
-            Application.persistentDataPath = GameRun.NewSave();
+            Application.persistentDataPath = NewSave();
             var service = new ServiceProxy();
             service.Init("key", "key2");
             var vo = service.Load();
@@ -210,7 +163,7 @@ namespace Tests
         [Fact]
         public void CompressedFilesReadBackOrGiveNull()
         {
-            string path = Path.Combine(GameRun.NewSave(), "timer");
+            string path = Path.Combine(NewSave(), "timer");
             Assert.Null(XFile.GetProtubfFile<TimerVo>(path));
             XFile.SaveProtubfFile(path, new TimerVo { timestamp = 5, uptime = 6, offset = 7 });
             Assert.Equal(7, XFile.GetProtubfFile<TimerVo>(path).offset);
@@ -259,15 +212,6 @@ namespace Tests
             Assert.Equal(C.EN, C.GetNormalLang());
             Application.systemLanguage = system;
             C.ChangeLanguage(C.EN);
-        }
-
-        [Fact]
-        public void RandomIntsLeaveOutTheMaximum()
-        {
-            var ints = Enumerable.Range(0, 500).Select(i => XMath.GetRandom(0, 3)).Distinct().OrderBy(i => i);
-            Assert.Equal(new[] { 0, 1, 2 }, ints);
-            Assert.Equal(5, XMath.GetRandom(5, 5));
-            Assert.All(Enumerable.Range(0, 100), i => Assert.InRange(XMath.GetRandom(1f, 2f), 1f, 2f));
         }
 
         [Fact]

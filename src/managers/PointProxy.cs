@@ -30,7 +30,7 @@ namespace managers
 			Debug.Log (s);
 			double nowDouble = UnityUtils.ConvertDateTimeInt (Core.timer.Now ());
 			// happenTime is the converted time divided by 1000 and rounded.
-			int nowInt = Mathf.RoundToInt ((float)nowDouble / 1000);
+			int nowInt = (int)Math.Round (nowDouble / 1000);
 			form.AddField ("happenTime",nowInt.ToString());
 			form.AddField ("deviceUniqueIdentifier",SystemInfo.deviceUniqueIdentifier);
 			form.AddField ("loginGame",loginGame?1:0);

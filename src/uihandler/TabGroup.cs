@@ -12,7 +12,6 @@ namespace uihandler
 	{
 		private List<TabBtn> btns=new List<TabBtn>();
 		private Action<int> onSelect;
-		public int selectIdx=-1;
 
 		public TabGroup(Transform group,Action<int> onSelect)
 		{
@@ -23,18 +22,13 @@ namespace uihandler
 		}
 
 		/// <summary>
-		/// Labels the tabs from startIdx on and hides the ones left without a label; the tab at
-		/// selectIdx is drawn selected without calling onSelect.
+		/// Labels the tabs from startIdx on; the tab at selectIdx is drawn selected without calling
+		/// onSelect.
 		/// </summary>
 		public void SetData(string[] labels,int startIdx,int selectIdx)
 		{
-			for(int i=0;i<btns.Count;i++){
-				int n=i-startIdx;
-				bool has=n>=0 && n<labels.Length;
-				btns[i].SetActive(has);
-				if(has){
-					btns[i].SetData(labels[n],ClickTab,i);
-				}
+			for(int n=0;n<labels.Length;n++){
+				btns[startIdx+n].SetData(labels[n],ClickTab,startIdx+n);
 			}
 			Mark(selectIdx);
 		}
@@ -58,7 +52,6 @@ namespace uihandler
 
 		private void Mark(int index)
 		{
-			selectIdx=index;
 			for(int i=0;i<btns.Count;i++){
 				btns[i].Select(i==index);
 			}

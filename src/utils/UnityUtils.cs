@@ -17,7 +17,7 @@ namespace utils
         }
 
         /// <summary>
-        /// "#RRGGBB" or "#RRGGBBAA"; without alpha the color is opaque.
+        /// "#RRGGBB", opaque.
         /// </summary>
         public static Color GetColor(string hex)
         {
@@ -25,8 +25,7 @@ namespace utils
             float r = int.Parse(s.Substring(0, 2), NumberStyles.HexNumber) / 255f;
             float g = int.Parse(s.Substring(2, 2), NumberStyles.HexNumber) / 255f;
             float b = int.Parse(s.Substring(4, 2), NumberStyles.HexNumber) / 255f;
-            float a = s.Length >= 8 ? int.Parse(s.Substring(6, 2), NumberStyles.HexNumber) / 255f : 1f;
-            return new Color(r, g, b, a);
+            return new Color(r, g, b, 1f);
         }
 
         public static double ConvertDateTimeInt(DateTime time)

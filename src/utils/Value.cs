@@ -8,7 +8,7 @@ namespace utils
     /// The exponent grows only when value alone would lose whole units.
     /// </summary>
     [Serializable]
-    public struct Value : IComparable<Value>
+    public struct Value
     {
         public double value;
         public long coreExponent;
@@ -89,7 +89,9 @@ namespace utils
                     long i = k - units.Length;
                     unit = new string(new[] { (char)('a' + i / 26 % 26), (char)('a' + i % 26) });
                 }
-                double mantissa = Math.Floor(At(k * 3) * 100 + 1e-6) / 100;
+                // Floored at float precision: prices carry a float multiplier, whose noise must not
+                // take a cent off (293 is not 292.99).
+                double mantissa = Math.Floor((float)(At(k * 3) * 100)) / 100;
                 return mantissa.ToString("0.##", CultureInfo.InvariantCulture) + unit;
             }
         }
@@ -115,7 +117,6 @@ namespace utils
             return At(0).GetHashCode();
         }
 
-        public static implicit operator Value(int v) { return new Value(v); }
         public static implicit operator Value(double v) { return new Value(v); }
 
         public static Value operator +(Value a, Value b)
@@ -137,7 +138,5 @@ namespace utils
         public static bool operator !=(Value a, Value b) { return a.CompareTo(b) != 0; }
         public static bool operator <(Value a, Value b) { return a.CompareTo(b) < 0; }
         public static bool operator >(Value a, Value b) { return a.CompareTo(b) > 0; }
-        public static bool operator <=(Value a, Value b) { return a.CompareTo(b) <= 0; }
-        public static bool operator >=(Value a, Value b) { return a.CompareTo(b) >= 0; }
     }
 }

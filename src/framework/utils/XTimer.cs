@@ -7,7 +7,7 @@ namespace framework.utils
 {
     /// <summary>
     /// Calls its action every delay milliseconds while started, counted on the updates of a
-    /// MonoFrameObject.
+    /// MonoFrameObject. Every caller starts it with Start (autoStart is never true).
     /// </summary>
     public class XTimer
     {
@@ -21,10 +21,6 @@ namespace framework.utils
             this.delay = delay;
             this.action = action;
             mono.AddEventListener(MonoEvent.UPDATE, Update);
-            if (autoStart)
-            {
-                Start();
-            }
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 // Stand-in for the Admob ad SDK's Unity plugin (namespace admob): a rewarded video loads on request
-// and, when shown, is watched to the end; banners only record their state. No ad service is reached.
+// and, when shown, is watched to the end; a banner shown is only logged. No ad service is reached.
 using UnityEngine;
 
 namespace admob
@@ -24,11 +24,6 @@ namespace admob
         static Admob instance;
         bool videoReady;
         bool loading;
-
-        /// <summary>
-        /// The banner instances shown, by name.
-        /// </summary>
-        public readonly System.Collections.Generic.HashSet<string> banners = new System.Collections.Generic.HashSet<string>();
 
         public static Admob Instance()
         {
@@ -68,12 +63,11 @@ namespace admob
 
         public void showBannerRelative(AdSize size, int position, int marginY, string instanceName)
         {
-            banners.Add(instanceName);
             Debug.Log("admob: banner " + instanceName + " shown");
             PlayerLoop.Schedule(0, () => Fire(bannerEventHandler, "onAdLoaded", instanceName));
         }
 
-        public void removeBanner(string instanceName) { banners.Remove(instanceName); }
+        public void removeBanner(string instanceName) { }
 
         static void Fire(AdmobEventHandler handler, string eventName, string msg)
         {

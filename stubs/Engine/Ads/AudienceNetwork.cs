@@ -13,13 +13,12 @@ namespace AudienceNetwork
 
     public enum AdSize { BANNER_HEIGHT_50 }
 
-    public enum AdPosition { TOP, BOTTOM, CUSTOM }
+    public enum AdPosition { BOTTOM }
 
     public class AdView : IDisposable
     {
         public FBAdViewBridgeErrorCallback AdViewDidFailWithError;
         public FBAdViewBridgeCallback AdViewDidClick;
-        public bool shown;
 
         public AdView(string placementId, AdSize size) { }
 
@@ -27,11 +26,11 @@ namespace AudienceNetwork
 
         public void LoadAd() { }
 
-        public bool Show(AdPosition position) { return shown = true; }
+        public bool Show(AdPosition position) { return true; }
 
-        public bool Show(double y) { return shown = true; }
+        public bool Show(double y) { return true; }
 
-        public void Dispose() { shown = false; }
+        public void Dispose() { }
     }
 
     public class RewardedVideoAd

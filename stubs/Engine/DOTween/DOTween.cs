@@ -15,7 +15,7 @@ namespace DG.Tweening
 
     public enum PathType { Linear, CatmullRom }
 
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum PathMode { Ignore }
 
     public delegate void TweenCallback();
 
@@ -31,8 +31,6 @@ namespace DG.Tweening
         internal bool autoKill = true;
         internal bool started;
         internal Ease ease = Ease.OutQuad;
-        internal int loops = 1;
-        internal int loopsDone;
         internal UnityEngine.Object target;
 
         internal abstract void Begin();
@@ -96,12 +94,6 @@ namespace DG.Tweening
                 t.Apply(Evaluate(t.ease, end || t.duration <= 0 ? 1 : t.elapsed / t.duration));
                 if (t.onUpdate != null) t.onUpdate();
                 if (!end) continue;
-                t.loopsDone++;
-                if (t.loops < 0 || t.loopsDone < t.loops)
-                {
-                    t.elapsed = 0;
-                    continue;
-                }
                 t.playing = false;
                 if (t.autoKill) active.Remove(t);
                 if (t.onComplete != null) t.onComplete();
@@ -141,9 +133,11 @@ namespace DG.Tweening
             return t;
         }
 
+        /// <summary>
+        /// The game asks for one loop only, which every tween plays.
+        /// </summary>
         public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
-            if (t != null) t.loops = loops;
             return t;
         }
 
@@ -157,7 +151,6 @@ namespace DG.Tweening
         {
             if (t == null) return;
             t.elapsed = 0;
-            t.loopsDone = 0;
             t.playing = true;
             if (t.started) t.Apply(0);
             DOTween.Revive(t);
@@ -177,14 +170,12 @@ namespace DG.Tweening
             return t;
         }
 
+        /// <summary>
+        /// Stops the tween where it is; the game never asks to complete it first.
+        /// </summary>
         public static void Kill(this Tween t, bool complete = false)
         {
             if (t == null) return;
-            if (complete)
-            {
-                t.Apply(1);
-                if (t.onComplete != null) t.onComplete();
-            }
             t.playing = false;
             DOTween.Remove(t);
         }
@@ -196,7 +187,7 @@ namespace DG.Tweening
         /// Moves through the waypoints in order, starting from where the object is when the tween
         /// starts.
         /// </summary>
-        public static TweenerCore<Vector3, Path, PathOptions> DOLocalPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D, int resolution = 10)
+        public static TweenerCore<Vector3, Path, PathOptions> DOLocalPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Ignore, int resolution = 10)
         {
             Vector3[] wps = null;
             return DOTween.Add(new TweenerCore<Vector3, Path, PathOptions>(), target, duration,

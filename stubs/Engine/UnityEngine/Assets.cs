@@ -29,17 +29,16 @@ namespace UnityEngine
 
     public class AssetBundle : Object { }
 
+    /// <summary>
+    /// Its properties matter only to the renderer, which is not rebuilt: setting them records nothing.
+    /// </summary>
     public class Material : Object
     {
-        readonly Dictionary<string, float> values = new Dictionary<string, float>();
-
         public Material(Shader shader) { name = shader == null ? "Default" : shader.name; }
 
-        public void SetInt(string property, int value) { values[property] = value; }
+        public void SetInt(string property, int value) { }
 
-        public void SetFloat(string property, float value) { values[property] = value; }
-
-        public float GetFloat(string property) { return values.TryGetValue(property, out var v) ? v : 0; }
+        public void SetFloat(string property, float value) { }
     }
 
     public static class Resources
@@ -189,8 +188,6 @@ namespace UnityEngine
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 
         public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
-
-        public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
     }
 
     public class WWWForm

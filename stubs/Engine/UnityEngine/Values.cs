@@ -20,12 +20,7 @@ namespace UnityEngine
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-        public static bool operator ==(Vector2 a, Vector2 b) { return a.x == b.x && a.y == b.y; }
-        public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -55,9 +50,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-        public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
-        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
         public override string ToString()
         {
@@ -72,7 +64,6 @@ namespace UnityEngine
         public float b;
         public float a;
 
-        public Color(float r, float g, float b) : this(r, g, b, 1f) { }
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
         public static Color white { get { return new Color(1, 1, 1, 1); } }
@@ -83,9 +74,6 @@ namespace UnityEngine
         {
             return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
         }
-
-        public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
-        public static bool operator !=(Color x, Color y) { return !(x == y); }
 
         public override string ToString()
         {
@@ -101,7 +89,6 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { position = new Vector2(x, y); size = new Vector2(width, height); }
         public Rect(Vector2 position, Vector2 size) { this.position = position; this.size = size; }
 
-        public float x { get { return position.x; } }
         public float y { get { return position.y; } }
         public float width { get { return size.x; } }
         public float height { get { return size.y; } }
@@ -140,19 +127,18 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        WindowsEditor = 7,
-        Android = 11,
+        OSXEditor,
+        WindowsEditor,
+        Android,
     }
 
     public enum SystemLanguage
     {
-        Chinese = 6,
-        English = 10,
-        French = 14,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42,
+        Chinese,
+        English,
+        French,
+        ChineseSimplified,
+        ChineseTraditional,
     }
 
     public static class Application
@@ -198,10 +184,10 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        F1 = 282,
-        F2 = 283,
-        F3 = 284,
-        F4 = 285,
+        F1,
+        F2,
+        F3,
+        F4,
     }
 
     public static class Input
