@@ -30,7 +30,8 @@ namespace UnityEngine
     public class AssetBundle : Object { }
 
     /// <summary>
-    /// Its properties matter only to the renderer, which is not rebuilt: setting them records nothing.
+    /// Its properties matter only to the renderer, which is not rebuilt: setting them records
+    /// nothing.
     /// </summary>
     public class Material : Object
     {
