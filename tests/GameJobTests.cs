@@ -66,9 +66,15 @@ tap Canvas/buyG/buy1Btn
 tap Canvas/buyG/buy1Btn
 drag Canvas/shipFewPanel/0/face Canvas/shipFewPanel/1/hit
 wait 0.2
-show Canvas/panels/alert");
+show Canvas/panels/alert
+key F2
+wait 1
+drag Canvas/shipFewPanel/1/face Canvas/shipFewPanel/2/hit
+wait 1.2
+show Canvas/flyFaceGroup/0");
             Assert.Equal("Finish the guide first", Shown(output, "alert/bg/txt"));
             Assert.DoesNotContain("可以合并", output);
+            Assert.Contains("[show] Canvas/flyFaceGroup/0 active=False", output);
         }
 
         [Fact]
@@ -208,6 +214,11 @@ show Canvas/allMoney");
         /// </summary>
         const string UnlockBest = "key F2\nwait 0.1\nkey F2\nwait 0.7\ndrag Canvas/shipFewPanel/1/face Canvas/shipFewPanel/2/hit\nwait 1\n";
 
+        /// <summary>
+        /// Two bought ships merged, and merged again into the ship 2 of box 0: ship 3, a new best.
+        /// </summary>
+        const string UnlockThird = "tap Canvas/buyG/buy1Btn\ntap Canvas/buyG/buy1Btn\ndrag Canvas/shipFewPanel/1/face Canvas/shipFewPanel/2/hit\nwait 0.8\ndrag Canvas/shipFewPanel/2/face Canvas/shipFewPanel/0/hit\nwait 0.8\n";
+
         [Fact]
         public void MallLocksSellsAtGrowingPricesAndDiscountsTheSaleShipForAnAd()
         {
@@ -233,6 +244,18 @@ show " + Mall + @"txtGroup/8");
             Assert.Equal("114.49", prices[0]);
             Assert.Equal("122.5", prices[1]);
             Assert.Contains("<color=#EC0000>", Shown(output, "(Clone)/moneyTxt"));
+
+            string moved = Play(AfterTutorial(), UnlockThird + @"tap Canvas/panels/newShipUI/btn1
+tap Canvas/buyG/mallBtn
+show " + Mall + @"group/1/adBtn
+tap Canvas/panels/mall/closeBtn
+" + UnlockBest + @"tap Canvas/panels/newShipUI/btn1
+key F1
+wait 0.1
+tap Canvas/buyG/mallBtn
+show " + Mall + @"group/1/adBtn
+show " + Mall + @"group/8/adBtn");
+            Assert.Equal(new[] { "True", "False", "True" }, Regex.Matches(moved, "adBtn active=(\\w+)").Select(m => m.Groups[1].Value));
         }
 
         [Fact]
@@ -460,14 +483,7 @@ show Canvas/roadFaceGroup/chest(Clone)");
         [Fact]
         public void SoundsFollowTheGameAndStopWhenMuted()
         {
-            string output = Play(AfterTutorial(), @"
-tap Canvas/buyG/buy1Btn
-tap Canvas/buyG/buy1Btn
-drag Canvas/shipFewPanel/1/face Canvas/shipFewPanel/2/hit
-wait 0.8
-drag Canvas/shipFewPanel/2/face Canvas/shipFewPanel/0/hit
-wait 0.8
-tap Canvas/setup/menu/menuBtn
+            string output = Play(AfterTutorial(), UnlockThird + @"tap Canvas/setup/menu/menuBtn
 tap Canvas/setup/menu/open/voiceBtn
 tap Canvas/buyG/buy1Btn
 wait 0.3");

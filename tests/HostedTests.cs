@@ -158,6 +158,13 @@ namespace Tests
             Assert.Equal("40 每秒", field.Txt.text);
             go.SetActive(true);
             Assert.Equal("40 per second", field.Txt.text);
+
+            var placed = Ui("placed");
+            placed.SetActive(false);
+            placed.AddComponent<Text>();
+            placed.AddComponent<LocalTextFiled>().baseKey = "离线收益";
+            placed.SetActive(true);
+            Assert.Equal("Offline profit", placed.GetComponent<Text>().text);
         }
     }
 

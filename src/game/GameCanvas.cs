@@ -277,10 +277,9 @@ namespace game
                             {
                                 Debug.Log("可以合并");
                                 Proxies.player.Merge(toBox.ship, evt.dragShip, toBox);
+                                return;
                             }
-                            // Any drop on an occupied box ends the step here, even when the merge
-                            // is refused, so the "finish the guide" alert is skipped.
-                            return;                       
+                            // A refused merge falls through to the guide alert and the flight home.
                         }
                     }
                 }

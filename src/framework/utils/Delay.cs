@@ -94,12 +94,15 @@ namespace framework.utils
 
             // Due items are collected first so that callbacks can add timeouts without disturbing
             // the loop above. New items wait for the next Update. Each item is removed before its
-            // call, so a throwing callback is not run again.
+            // call, so a throwing callback is not run again, and an item cleared by an earlier call
+            // is not run at all.
             for (int i = 0; i < del.Count; i++)
             {
                 TimeItem item = del[i];
-                itemList.Remove(item);
-                item.call.Invoke();
+                if (itemList.Remove(item))
+                {
+                    item.call.Invoke();
+                }
             }
         }
     }

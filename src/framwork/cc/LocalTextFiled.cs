@@ -5,7 +5,7 @@ namespace framwork.cc
 {
     public class LocalTextFiled : MonoBehaviour
     {
-        object[] formats;
+        object[] formats = new object[0];
         public string baseKey;
         string currKey;
 

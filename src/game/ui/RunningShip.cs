@@ -76,8 +76,8 @@ namespace game.ui
         {
             foreach (var t in tweens)
             {
-                // Unbuilt roads have null entries, so every road must have a tween before Sleep,
-                // and fillAni must exist too.
+                // Roads not yet built have null entries, and fillAni is null before the first
+                // unload; Pause takes a null tween and does nothing.
                 t.Pause();
             }
             fillAni.Pause();
@@ -93,6 +93,7 @@ namespace game.ui
             if (resSn != ship.shipsn)
             {
                 img.sprite = GameObject.Instantiate(ship.data.res);
+                resSn = ship.shipsn;
             }
             
             gameObject.SetActive(true);

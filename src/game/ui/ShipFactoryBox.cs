@@ -101,10 +101,9 @@ namespace game.ui
 
         public void Clear()
         {
-            // Clear does not hide returnIcon, so a previous running icon can remain until
-            // RefreshRunning runs again.
             ship = null;
             face.Show(null);
+            returnIcon.gameObject.SetActive(false);
         }
         public void SetAlpha()
         {

@@ -38,8 +38,9 @@ namespace game.ui
             if (this.ani != null)
             {
                 // Kills any unfinished flight from a previous use so its onComplete cannot fire on
-                // the reused object.
+                // the reused object, and undoes the SetAlpha on that flight's target slot.
                 ani.Kill(false);
+                endBox.SetNormal();
             }
         }
 

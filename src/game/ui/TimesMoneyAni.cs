@@ -29,8 +29,7 @@ namespace game.ui
 
         public void WakeUp(Value money, Vector2 pos)
         {
-            // The z component is taken from the current y position, not z.
-            this.ani.transform.position = new Vector3(pos.x, pos.y, this.ani.transform.position.y);
+            this.ani.transform.position = new Vector3(pos.x, pos.y, this.ani.transform.position.z);
 
             foreach (ParticleSystem p in particles)
             {

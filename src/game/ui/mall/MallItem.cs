@@ -82,6 +82,8 @@ namespace game.ui.mall
 				else
 				{
 					RefreshMoney();
+					adBtn.gameObject.SetActive(false);
+					adTxt.gameObject.SetActive(false);
 				}
 			}
 			else

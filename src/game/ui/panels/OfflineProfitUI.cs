@@ -65,8 +65,9 @@ namespace game.ui.panels
                 if (addV > 0)
                 {
                     // Watching the ad pays double instead of the normal amount, never both,
-                    // because Close zeroes addV.
+                    // because addV is zeroed once paid.
                     Proxies.player.AddMoney(addV * 2);
+                    addV = 0;
                 }
                 // Close is deferred to a later frame rather than run inside the ad event dispatch.
                 Core.CallLater(Close);
