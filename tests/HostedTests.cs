@@ -301,18 +301,35 @@ namespace Tests
             var unity = new UnityAdsModel();
             unity.Init(() => loaded++, () => rewarded++, () => errors++, () => { });
             Assert.False(unity.IsValid());
-            unity.Load();
+            var output = new StringWriter();
+            var old = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                unity.Load();
+            }
+            finally
+            {
+                Console.SetOut(old);
+            }
+            Assert.Contains("UnityAds: initialize YOUR_ANDROID_GAME_ID" + Environment.NewLine, output.ToString());
             Assert.True(Engine.Frames(3, () => loaded == 1));
             unity.Show();
             Assert.True(Engine.Frames(3, () => rewarded == 1));
+            unity.Load();
+            Assert.True(Engine.Frames(3, () => loaded == 2));
 
             var facebook = new FacebookAdModel();
             facebook.Init(() => loaded++, () => rewarded++, () => errors++, () => { });
             Assert.True(Engine.Frames(1, () => errors == 1));
             facebook.Load();
-            Assert.True(Engine.Frames(3, () => loaded == 2 && facebook.IsValid()));
+            Assert.True(Engine.Frames(3, () => loaded == 3 && facebook.IsValid()));
             facebook.Show();
+            Assert.False(Engine.Frames(0.5, () => rewarded == 2));
             Assert.True(Engine.Frames(3, () => rewarded == 2));
+            facebook.ShowBanner();
+            facebook.RemoveBanner();
+            facebook.ShowBanner();
         }
     }
 }

@@ -135,6 +135,7 @@ namespace managers
                 if (!isLoading)
                 {
                     Debug.Log(pm.GetName() + "Show load" + readyShow);
+                    isLoading = true;
                     pm.Load();
                     DispatchEvent(AdsEvent.OPEN_BLOCKER);
                 }

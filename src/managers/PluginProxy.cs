@@ -16,7 +16,7 @@ namespace managers
 
 		public void ShowGooglePlay(string id)
 		{
-			androdPlugin.CallStatic ("showGooglePlay",id);
+			androdPlugin?.CallStatic ("showGooglePlay",id);
 		}
 	}
 }

@@ -70,6 +70,7 @@ namespace managers.ads
             rewardedVideoAd.RewardedVideoAdWillLogImpression = new FBRewardedVideoAdBridgeCallback(RewardedVideoAdWillLogImpression);
             rewardedVideoAd.RewardedVideoAdDidFailWithError = new FBRewardedVideoAdBridgeErrorCallback(RewardedVideoAdDidFailWithError);
             rewardedVideoAd.RewardedVideoAdDidClick = new FBRewardedVideoAdBridgeCallback(RewardedVideoAdDidClick);
+            rewardedVideoAd.RewardedVideoAdComplete = new FBRewardedVideoAdBridgeCallback(RewardedVideoAdComplete);
             // Starts a load right away so an ad may be ready before the first Show. The result
             // comes back through RewardAdLoaded or RewardedVideoAdDidFailWithError.
             rewardedVideoAd.loadAdFromData();
@@ -109,6 +110,11 @@ namespace managers.ads
             if (hasBanner)
             {
                 adView.Dispose();
+                // A disposed view cannot show again, so a new one stands ready for ShowBanner.
+                adView = new AudienceNetwork.AdView(bannerPlacementId, AdSize.BANNER_HEIGHT_50);
+                adView.Register(GameObject.Find("facebookAds"));
+                adView.AdViewDidFailWithError = new FBAdViewBridgeErrorCallback(AdViewDidFailWithError);
+                adView.AdViewDidClick = new FBAdViewBridgeCallback(AdViewDidClick);
             }
         }
 
@@ -129,6 +135,10 @@ namespace managers.ads
         void RewardedVideoAdWillLogImpression()
         {
             Debug.Log("facebook ad logged impression.");
+        }
+        void RewardedVideoAdComplete()
+        {
+            Debug.Log("facebook ad completed.");
             rewardedAct();
         }
         void RewardedVideoAdDidClick()

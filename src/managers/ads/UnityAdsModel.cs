@@ -48,7 +48,7 @@ namespace managers.ads
 
         /// <summary>
         /// Per-frame poll. The listener removes itself on the first ready frame, so loadedAct fires
-        /// at most once from here.
+        /// once from here for each wait that Init or Load starts.
         /// </summary>
         private void Update(com.jallevia.events.Event obj)
         {
@@ -75,10 +75,14 @@ namespace managers.ads
                         loadedAct();
                         Debug.Log("u ads ready");
                     }
+                    else
+                    {
+                        frame.AddEventListener(MonoEvent.UPDATE, Update);
+                    }
                 }
                 else
                 {
-                    Advertisement.Initialize(andId, true);
+                    Advertisement.Initialize(Application.platform == RuntimePlatform.IPhonePlayer ? iosId : andId, Debug.isDebugBuild);
                 }
             }
         }

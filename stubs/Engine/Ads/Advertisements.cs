@@ -21,6 +21,7 @@ namespace UnityEngine.Advertisements
 
         public static void Initialize(string gameId, bool testMode)
         {
+            Debug.Log("UnityAds: initialize " + gameId + (testMode ? " in test mode" : ""));
             isInitialized = true;
             PlayerLoop.Schedule(1f, () => ready = true);
         }

@@ -1,6 +1,6 @@
 // Stand-in for the Facebook Audience Network ad SDK (namespace AudienceNetwork): LoadAd loads,
-// loadAdFromData without a bid payload fails as the SDK does, Show logs an impression. No ad
-// service is reached.
+// loadAdFromData without a bid payload fails as the SDK does, Show logs an impression and the
+// video completes a second later; a disposed ad view can't be used. No ad service is reached.
 using System;
 using UnityEngine;
 
@@ -20,17 +20,22 @@ namespace AudienceNetwork
         public FBAdViewBridgeErrorCallback AdViewDidFailWithError;
         public FBAdViewBridgeCallback AdViewDidClick;
 
+        bool disposed;
+
         public AdView(string placementId, AdSize size) { }
 
         public void Register(GameObject gameObject) { }
 
-        public void LoadAd() { }
+        public void LoadAd()
+        {
+            if (disposed) throw new ObjectDisposedException("AdView");
+        }
 
-        public bool Show(AdPosition position) { return true; }
+        public bool Show(AdPosition position) { return !disposed; }
 
-        public bool Show(double y) { return true; }
+        public bool Show(double y) { return !disposed; }
 
-        public void Dispose() { }
+        public void Dispose() { disposed = true; }
     }
 
     public class RewardedVideoAd
@@ -39,6 +44,7 @@ namespace AudienceNetwork
         public FBRewardedVideoAdBridgeCallback RewardedVideoAdWillLogImpression;
         public FBRewardedVideoAdBridgeErrorCallback RewardedVideoAdDidFailWithError;
         public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidClick;
+        public FBRewardedVideoAdBridgeCallback RewardedVideoAdComplete;
         bool loaded;
 
         public RewardedVideoAd(string placementId) { }
@@ -73,9 +79,13 @@ namespace AudienceNetwork
         {
             if (!loaded) return false;
             loaded = false;
-            PlayerLoop.Schedule(1f, () =>
+            PlayerLoop.Schedule(0, () =>
             {
                 if (RewardedVideoAdWillLogImpression != null) RewardedVideoAdWillLogImpression();
+            });
+            PlayerLoop.Schedule(1f, () =>
+            {
+                if (RewardedVideoAdComplete != null) RewardedVideoAdComplete();
             });
             return true;
         }

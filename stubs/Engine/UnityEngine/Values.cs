@@ -115,6 +115,14 @@ namespace UnityEngine
 
     public static class Debug
     {
+        /// <summary>
+        /// As in a release build, true only in the editor.
+        /// </summary>
+        public static bool isDebugBuild
+        {
+            get { return Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor; }
+        }
+
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine(message); }
         public static void LogError(object message) { Console.WriteLine(message); }
@@ -130,6 +138,7 @@ namespace UnityEngine
         OSXEditor,
         WindowsEditor,
         Android,
+        IPhonePlayer,
     }
 
     public enum SystemLanguage
