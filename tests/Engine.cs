@@ -40,6 +40,25 @@ namespace Tests
         }
 
         /// <summary>
+        /// What the action prints to standard output.
+        /// </summary>
+        public static string Printed(Action action)
+        {
+            var output = new StringWriter();
+            var old = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(old);
+            }
+            return output.ToString();
+        }
+
+        /// <summary>
         /// Runs frames for up to seconds, or until the condition holds; returns the condition.
         /// </summary>
         public static bool Frames(double seconds, Func<bool> until = null)

@@ -244,18 +244,7 @@ namespace Tests
             Assert.Equal("id", info.message);
             long before = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             Assert.InRange(SharedInfo.GetTimeStamp(), before, before + 1000);
-            var output = new StringWriter();
-            var old = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                framework.log.Log.C("load");
-            }
-            finally
-            {
-                Console.SetOut(old);
-            }
-            Assert.Matches("^load \\(\\d\\d:\\d\\d:\\d\\d \\d\\d\\d\\)", output.ToString());
+            Assert.Matches("^load \\(\\d\\d:\\d\\d:\\d\\d \\d\\d\\d\\)", Engine.Printed(() => framework.log.Log.C("load")));
         }
 
         [Fact]
@@ -301,18 +290,7 @@ namespace Tests
             var unity = new UnityAdsModel();
             unity.Init(() => loaded++, () => rewarded++, () => errors++, () => { });
             Assert.False(unity.IsValid());
-            var output = new StringWriter();
-            var old = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                unity.Load();
-            }
-            finally
-            {
-                Console.SetOut(old);
-            }
-            Assert.Contains("UnityAds: initialize YOUR_ANDROID_GAME_ID" + Environment.NewLine, output.ToString());
+            Assert.Contains("UnityAds: initialize YOUR_ANDROID_GAME_ID" + Environment.NewLine, Engine.Printed(unity.Load));
             Assert.True(Engine.Frames(3, () => loaded == 1));
             unity.Show();
             Assert.True(Engine.Frames(3, () => rewarded == 1));
