@@ -2,6 +2,7 @@ using UnityEngine;
 using game;
 using DG.Tweening;
 using game.ui;
+using managers.events;
 
 namespace managers
 {
@@ -28,11 +29,11 @@ namespace managers
             spdBtn = this.transform.Find("spdBtn");
             spdBtn.gameObject.SetActive(false);
 
-            Proxies.player.AddEventListener("买了一个船只",BuyShip);
-            Proxies.player.AddEventListener("合并船只",MergeShip);
-            Proxies.player.AddEventListener("贸易完成",Business);
-            Proxies.player.AddEventListener("BeginRun",BeginRun);
-            Proxies.player.AddEventListener("ReturnRun",ReturnRun);
+            Proxies.player.AddEventListener(PlayerEvent.BUY_SHIP,BuyShip);
+            Proxies.player.AddEventListener(PlayerEvent.MERGE_SHIP,MergeShip);
+            Proxies.player.AddEventListener(PlayerEvent.BUSINESS_DONE,Business);
+            Proxies.player.AddEventListener(PlayerEvent.BEGIN_RUN,BeginRun);
+            Proxies.player.AddEventListener(PlayerEvent.RETURN_RUN,ReturnRun);
             Guide();
         }
         /// <summary>

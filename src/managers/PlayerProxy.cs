@@ -63,7 +63,7 @@ namespace managers
 				BeginGive();
 				BeginAds ();
 			}
-			Proxies.ads.AddEventListener ("得到奖励", Rewarded);
+			Proxies.ads.AddEventListener (AdsEvent.REWARDED, Rewarded);
 		}
 
 		private void Rewarded(com.jallevia.events.Event e)
@@ -104,12 +104,12 @@ namespace managers
 		{
 			int left = GetFastLeftSeconds ();
 			if (left > 0) {
-				PlayerEvent e = new PlayerEvent ("速度变快");
+				PlayerEvent e = new PlayerEvent (PlayerEvent.SPD_FAST);
 				DispatchEvent (e);
 				spdTimer.delay = 1000 * left;
 				spdTimer.Restart ();
 			}else{
-				PlayerEvent e = new PlayerEvent ("速度恢复");
+				PlayerEvent e = new PlayerEvent (PlayerEvent.SPD_NORMAL);
 				DispatchEvent (e);
 			}
 		}
@@ -273,7 +273,7 @@ namespace managers
 		public void AddMoney(Value cost)
 		{
 			money += cost;
-			DispatchEvent ("更新票子");
+			DispatchEvent (PlayerEvent.UPDATE_MONEY);
 			Save ();
 		}
 
@@ -285,7 +285,7 @@ namespace managers
 		public void RemoveMoney(Value cost)
 		{
 			money -= cost;
-			DispatchEvent ("更新票子");
+			DispatchEvent (PlayerEvent.UPDATE_MONEY);
 			Save ();
 		}
 
@@ -322,12 +322,12 @@ namespace managers
 			// The purchase count drives the next price of this ship.
 			vo.buyDict [shipsn] = num+1;
 			ShipDetail shipData = Proxies.player.AddShip (shipsn,boxid);
-			PlayerEvent e = new PlayerEvent ("买了一个船只");
+			PlayerEvent e = new PlayerEvent (PlayerEvent.BUY_SHIP);
 			e.ship = shipData;
 			e.boxid = boxid;
 			DispatchEvent (e);
 			if (shipsn == 1) {
-				DispatchEvent ("更新初始船价格");
+				DispatchEvent (PlayerEvent.UPDATE_FIRST_PRICE);
 			}
 			Proxies.sound.ShowSound ("buy");
 			//购买后打折船重置
@@ -352,7 +352,7 @@ namespace managers
 				int shipsn1 = shipsn -1;
 				if (!ship.isRun && ship.shipsn == shipsn1) {
 					RemoveShip (ship);
-					PlayerEvent e = new PlayerEvent ("移除从box");
+					PlayerEvent e = new PlayerEvent (PlayerEvent.REMOVE_FROM_BOX);
 					e.boxid = ship.boxid;
 					e.ship = ship;
 					DispatchEvent (e);
@@ -407,14 +407,14 @@ namespace managers
 		public void ToBox(ShipDetail ship,ShipFactoryBox box)
 		{
 			// Listeners receive the old boxid before it is overwritten.
-			PlayerEvent e = new PlayerEvent ("移除从box");
+			PlayerEvent e = new PlayerEvent (PlayerEvent.REMOVE_FROM_BOX);
 			e.boxid = ship.boxid;
 			e.ship = ship;
 			DispatchEvent (e);
 			e.ship = ship;
 			ship.boxid = box.boxId;
 			ship.isRun = false;
-			e = new PlayerEvent ("增加到box");
+			e = new PlayerEvent (PlayerEvent.ADD_TO_BOX);
 			e.box = box;
 			e.ship = ship;
 			DispatchEvent (e);
@@ -440,7 +440,7 @@ namespace managers
 				//延时显示解锁通知
 				Core.delay.SetTimeOut (UpLockShip, 0.6f);
 			} 
-			PlayerEvent e = new PlayerEvent ("合并船只");
+			PlayerEvent e = new PlayerEvent (PlayerEvent.MERGE_SHIP);
 			e.box = box;
 			e.ship = ship;
 			e.ship1 = ship1;
@@ -462,7 +462,7 @@ namespace managers
 		private void UpLockShip()
 		{
 			Proxies.sound.ShowSound ("upgrade");
-			PlayerEvent e = new PlayerEvent ("合出来新船只了");
+			PlayerEvent e = new PlayerEvent (PlayerEvent.UNLOCK_NEW_SHIP);
 			DispatchEvent (e);
 			Proxies.point.Record (false,0,0,Proxies.player.vo.maxComboShipId);
 		}
@@ -477,13 +477,13 @@ namespace managers
 			// object is reused with a new type.
 			vo.exp += Proxies.data.lv.mergeExp;
 			int exp = Proxies.data.lv.GetUpExp (vo.lv);
-			PlayerEvent e = new PlayerEvent ("经验变化");
+			PlayerEvent e = new PlayerEvent (PlayerEvent.UPDATE_EXP);
 			DispatchEvent (e);
 			while (vo.exp >= exp) {
 				vo.exp-=exp;
 				vo.lv++;
 				exp = Proxies.data.lv.GetUpExp (vo.lv);
-				e.type = "等级变化";
+				e.type = PlayerEvent.UPDATE_LV;
 				//升级广播
 				DispatchEvent (e);
 				Proxies.sound.ShowSound ("upgrade");
@@ -508,7 +508,7 @@ namespace managers
 		{
 			box0.ship.boxid = box1.boxId;
 			box1.ship.boxid = box0.boxId;
-			PlayerEvent e = new PlayerEvent ( "交换位置" );
+			PlayerEvent e = new PlayerEvent ( PlayerEvent.CHANGE_SEAT );
 			e.box = box0;
 			e.box1 = box1;
 			e.ship = box1.ship;
@@ -531,11 +531,11 @@ namespace managers
 			}
 			ship.isRun = true;
 			ship.roadid = roadid;
-			PlayerEvent e = new PlayerEvent ( "BeginRun" );
+			PlayerEvent e = new PlayerEvent ( PlayerEvent.BEGIN_RUN );
 			e.ship = ship;
 			e.roadid = roadid;
 			DispatchEvent (e);
-			e.type = "跑商的船只变化了";
+			e.type = PlayerEvent.CHANGE_RUN_SHIP;
 			DispatchEvent (e);
 			Save ();
 		}
@@ -547,10 +547,10 @@ namespace managers
 		public void ReturnShip(ShipDetail ship)
 		{
 			ship.isRun = false;
-			PlayerEvent e = new PlayerEvent ( "ReturnRun" );
+			PlayerEvent e = new PlayerEvent ( PlayerEvent.RETURN_RUN );
 			e.ship = ship;
 			DispatchEvent (e);
-			e.type = "跑商的船只变化了";
+			e.type = PlayerEvent.CHANGE_RUN_SHIP;
 			DispatchEvent (e);
 			Save ();
 		}
@@ -571,7 +571,7 @@ namespace managers
 			}
 			AddMoney (profit);
 			Proxies.sound.ShowSound ("earn");
-			PlayerEvent e = new PlayerEvent ("贸易完成");
+			PlayerEvent e = new PlayerEvent (PlayerEvent.BUSINESS_DONE);
 			DispatchEvent (e);
 			return profit;
 		}
@@ -675,7 +675,7 @@ namespace managers
 				}
 				Debug.Log ("赠送船id:"+shipsn);
 				ShipDetail sdata = AddShip (shipsn, boxid);
-				PlayerEvent e = new PlayerEvent ("赠送船只");
+				PlayerEvent e = new PlayerEvent (PlayerEvent.GIFT_SHIP);
 				e.boxid = boxid;
 				e.ship = sdata;
 				DispatchEvent (e);
@@ -684,7 +684,7 @@ namespace managers
 
 		public void GiveChest()
 		{
-			PlayerEvent e = new PlayerEvent ("赠送宝箱");
+			PlayerEvent e = new PlayerEvent (PlayerEvent.GIFT_CHEST);
 			DispatchEvent (e);
 		}
 
@@ -699,7 +699,7 @@ namespace managers
 			Value price = GetShipPrice (ship.shipsn) * Proxies.data.varData.sellPrice;
 			AddMoney (price);
 			RemoveShip (ship);
-			PlayerEvent e = new PlayerEvent ("回收船只");
+			PlayerEvent e = new PlayerEvent (PlayerEvent.RECYCLE_SHIP);
 			e.ship = ship;
 			e.money = price;
 			DispatchEvent (e);
@@ -721,7 +721,7 @@ namespace managers
 		public void FastSpd()
 		{
 			vo.fastBeginTime = Core.timer.Now().ToFileTimeUtc();
-			PlayerEvent e = new PlayerEvent ("速度变快");
+			PlayerEvent e = new PlayerEvent (PlayerEvent.SPD_FAST);
 			DispatchEvent (e);
 			spdTimer.delay = Proxies.data.varData.fastTime*1000;
 			spdTimer.Restart ();
@@ -729,7 +729,7 @@ namespace managers
 
 		public void OnSpdEnd()
 		{
-			PlayerEvent e = new PlayerEvent ("速度恢复");
+			PlayerEvent e = new PlayerEvent (PlayerEvent.SPD_NORMAL);
 			DispatchEvent (e);
 			spdTimer.Stop ();
 		}
@@ -802,7 +802,7 @@ namespace managers
 		{
 			BeginGive ();
 			BeginAds ();
-			DispatchEvent ("新手结束");
+			DispatchEvent (PlayerEvent.NEWBIE_END);
 		}
 
 		/// <summary>

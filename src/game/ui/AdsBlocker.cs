@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using managers;
+using managers.events;
 using framwork.cc;
 using DG.Tweening;
 using utils;
@@ -25,7 +26,7 @@ namespace game.ui
             str.SetText("获取广告");
             UnityUtils.GetChild<Button>(transform, "closeBtn").onClick.AddListener(Close);
             transform.gameObject.SetActive(false);
-            Proxies.ads.AddEventListener("CLOSE_BLOCKER",CloseHandler);
+            Proxies.ads.AddEventListener(AdsEvent.CLOSE_BLOCKER,CloseHandler);
         }
 
         private void CloseHandler(com.jallevia.events.Event obj)

@@ -74,14 +74,14 @@ namespace game.ui.mall
         {
             // Listeners are added on each Show and removed in Close, so they must stay paired or
             // repeated opens would stack handlers.
-            Proxies.ads.AddEventListener("得到奖励", Rewarded);
+            Proxies.ads.AddEventListener(AdsEvent.REWARDED, Rewarded);
             // Refreshed before the items are redrawn so the sale ship and lock states match the
             // current player data.
             Proxies.player.UpdateOnSale();
             Proxies.sound.ShowSound("window");
             this.transform.gameObject.SetActive(true);
             RefreshItems();
-            Proxies.player.AddEventListener("更新票子", UpdateMoney);
+            Proxies.player.AddEventListener(PlayerEvent.UPDATE_MONEY, UpdateMoney);
             moneyTxt.text = Proxies.player.money.ToString();
         }
 
@@ -119,8 +119,8 @@ namespace game.ui.mall
 
         public void Close()
         {
-            Proxies.ads.RemoveEventListener("得到奖励", Rewarded);
-            Proxies.player.RemoveEventListener("更新票子", UpdateMoney);
+            Proxies.ads.RemoveEventListener(AdsEvent.REWARDED, Rewarded);
+            Proxies.player.RemoveEventListener(PlayerEvent.UPDATE_MONEY, UpdateMoney);
             this.transform.gameObject.SetActive(false);
         }
     }

@@ -46,7 +46,7 @@ namespace game.ui.panels
             btn2.onClick.AddListener(ClickBtn2);
             // Subscribed once for the popup's lifetime and never removed, so a reward can arrive
             // while the popup is hidden.
-            Proxies.ads.AddEventListener("得到奖励", Rewarded);
+            Proxies.ads.AddEventListener(AdsEvent.REWARDED, Rewarded);
 
             shardTxt = transform.GetChild<Text>("shardTxt");
             shardBtn = transform.GetChild<Button>("shardBtn");

@@ -31,7 +31,7 @@ namespace game.ui.panels
             transform.GetChild<Button>("btn2").onClick.AddListener(ClickDouble);
             // Subscribed once and never removed; the addV check below keeps a late reward from
             // paying when no offline money is pending.
-            Proxies.ads.AddEventListener("得到奖励", Rewarded);
+            Proxies.ads.AddEventListener(AdsEvent.REWARDED, Rewarded);
         }
 
         public void Show(Value v)
