@@ -56,7 +56,7 @@ namespace managers
         /// </summary>
         private void NewbieEnd(com.jallevia.events.Event e)
         {
-            if (Proxies.player.vo.signPlat == "Facebook")
+            if (Proxies.player.vo.signPlat == PlatPlugins.signFacebook)
             {
                 facebook.SetData("tutorialcompletes", 1);
             }
@@ -68,7 +68,7 @@ namespace managers
 
         private void UpdateLv(com.jallevia.events.Event e)
         {
-            if (Proxies.player.vo.signPlat == "Facebook")
+            if (Proxies.player.vo.signPlat == PlatPlugins.signFacebook)
             {
                 facebook.SetData("levelup", Proxies.player.vo.lv);
             }
@@ -112,7 +112,7 @@ namespace managers
 
         void SignIn()
         {
-            if (currPlat == "Facebook")
+            if (currPlat == PlatPlugins.signFacebook)
             {
                 Debug.Log("facebook.SignIn()");
                 facebook.SignIn();
@@ -126,7 +126,7 @@ namespace managers
 
         public void SignOut()
         {
-            if (Proxies.player.vo.signPlat == "Facebook")
+            if (Proxies.player.vo.signPlat == PlatPlugins.signFacebook)
             {
                 Debug.Log("facebook.SignOut()");
                 facebook.SignOut();

@@ -329,7 +329,7 @@ namespace managers
 			if (shipsn == 1) {
 				DispatchEvent (PlayerEvent.UPDATE_FIRST_PRICE);
 			}
-			Proxies.sound.ShowSound ("buy");
+			Proxies.sound.ShowSound (SoundType.buy);
 			//购买后打折船重置
 			if (shipsn == vo.onSaleShip && vo.onSaleAdWatched) {
 				vo.onSaleShip = 0;
@@ -449,11 +449,11 @@ namespace managers
 			Core.delay.SetTimeOut (AddExp, 0.6f);
 			// Alternates two merge sounds; the first merge plays merge1 since the field starts
 			// null.
-			if (this.megerSound == "merge1") {
-				megerSound = "merge2";
+			if (this.megerSound == SoundType.merge1) {
+				megerSound = SoundType.merge2;
 			}
 			else{
-				megerSound = "merge1";
+				megerSound = SoundType.merge1;
 			}
 			Proxies.sound.ShowSound (this.megerSound);
 			Save ();
@@ -461,7 +461,7 @@ namespace managers
 
 		private void UpLockShip()
 		{
-			Proxies.sound.ShowSound ("upgrade");
+			Proxies.sound.ShowSound (SoundType.upgrade);
 			PlayerEvent e = new PlayerEvent (PlayerEvent.UNLOCK_NEW_SHIP);
 			DispatchEvent (e);
 			Proxies.point.Record (false,0,0,Proxies.player.vo.maxComboShipId);
@@ -486,7 +486,7 @@ namespace managers
 				e.type = PlayerEvent.UPDATE_LV;
 				//升级广播
 				DispatchEvent (e);
-				Proxies.sound.ShowSound ("upgrade");
+				Proxies.sound.ShowSound (SoundType.upgrade);
 			}
 		}
 
@@ -570,7 +570,7 @@ namespace managers
 				profit = profit+(profit*Proxies.data.varData.fullPlus);
 			}
 			AddMoney (profit);
-			Proxies.sound.ShowSound ("earn");
+			Proxies.sound.ShowSound (SoundType.earn);
 			PlayerEvent e = new PlayerEvent (PlayerEvent.BUSINESS_DONE);
 			DispatchEvent (e);
 			return profit;

@@ -5,6 +5,7 @@ using UnityEngine;
 using framework.log;
 using framework.gui;
 using framework;
+using managers.constant;
 
 namespace managers {
 	//服务代理
@@ -23,8 +24,8 @@ namespace managers {
 			this.key=key;
 			this.key2=key2;
 			// data is the main save file; data1 is the backup copy of the previous save.
-			dataPath =Path.Combine(UnityEngine.Application.persistentDataPath, "data");
-			data1Path =Path.Combine(UnityEngine.Application.persistentDataPath, "data1");
+			dataPath =Path.Combine(UnityEngine.Application.persistentDataPath, PathData.playGame);
+			data1Path =Path.Combine(UnityEngine.Application.persistentDataPath, PathData.playGame1);
 		}
 
 		public PlayGame Load()

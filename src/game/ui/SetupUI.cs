@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using uihandler;
+using plat;
 using utils;
 
 namespace game.ui
@@ -106,8 +107,8 @@ namespace game.ui
             // These two comparisons are crossed relative to their names. Both results are only
             // ever used together (OR-ed, or to pick buttons), so any change here must keep
             // ClickMenu's share/rank visibility consistent.
-            bool isGoogle = Proxies.player.vo.signPlat == "Facebook";
-            bool isFB = Proxies.player.vo.signPlat == "Google";
+            bool isGoogle = Proxies.player.vo.signPlat == PlatPlugins.signFacebook;
+            bool isFB = Proxies.player.vo.signPlat == PlatPlugins.signGoogle;
             if (isGoogle||isFB)
             {
                 Proxies.plat.SignOut();
@@ -186,8 +187,8 @@ namespace game.ui
                 black.gameObject.SetActive(true);
                 open.gameObject.SetActive(true);
 
-                bool isGoogle = Proxies.player.vo.signPlat == "Facebook";
-                bool isFB = Proxies.player.vo.signPlat == "Google";
+                bool isGoogle = Proxies.player.vo.signPlat == PlatPlugins.signFacebook;
+                bool isFB = Proxies.player.vo.signPlat == PlatPlugins.signGoogle;
 
                 // Share is visible only when signPlat is "Facebook", and rank only when it is
                 // "Google".

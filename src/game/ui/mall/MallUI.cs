@@ -78,7 +78,7 @@ namespace game.ui.mall
             // Refreshed before the items are redrawn so the sale ship and lock states match the
             // current player data.
             Proxies.player.UpdateOnSale();
-            Proxies.sound.ShowSound("window");
+            Proxies.sound.ShowSound(SoundType.window);
             this.transform.gameObject.SetActive(true);
             RefreshItems();
             Proxies.player.AddEventListener(PlayerEvent.UPDATE_MONEY, UpdateMoney);

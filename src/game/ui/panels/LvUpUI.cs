@@ -6,6 +6,7 @@ using managers.events;
 using param;
 using UnityEngine;
 using UnityEngine.UI;
+using plat;
 using utils;
 
 namespace game.ui.panels
@@ -62,7 +63,7 @@ namespace game.ui.panels
         public void Show(ShipFactoryBox openBox)
         {
             // The share button only appears for players who signed in through Facebook.
-            bool showShare = Proxies.player.vo.signPlat == "Facebook";
+            bool showShare = Proxies.player.vo.signPlat == PlatPlugins.signFacebook;
             shardBtn.gameObject.SetActive(showShare);
             shardTxt.gameObject.SetActive(showShare);
             this.openBox = openBox;

@@ -6,6 +6,7 @@ using managers.events;
 using param;
 using UnityEngine;
 using UnityEngine.UI;
+using plat;
 using utils;
 using Event = com.jallevia.events.Event;
 
@@ -62,7 +63,7 @@ namespace game.ui.panels
         // 直接解锁一个船，显示按钮
         public void ShowUnlock()
         {
-            bool showShare = Proxies.player.vo.signPlat == "Facebook";
+            bool showShare = Proxies.player.vo.signPlat == PlatPlugins.signFacebook;
             shardBtn.gameObject.SetActive(showShare);
             shardTxt.gameObject.SetActive(showShare);
             var ship = Proxies.data.ship.GetShip(Proxies.player.vo.maxComboShipId);

@@ -3,6 +3,7 @@ using managers;
 using managers.events;
 using UnityEngine;
 using UnityEngine.UI;
+using plat;
 using utils;
 
 namespace game.ui.panels
@@ -36,13 +37,13 @@ namespace game.ui.panels
 
         private void ClickGoogle()
         {
-            Proxies.plat.SetSignPlat("Google");
+            Proxies.plat.SetSignPlat(PlatPlugins.signGoogle);
             ClickClose();
         }
 
         private void ClickFb()
         {
-            Proxies.plat.SetSignPlat("Facebook");
+            Proxies.plat.SetSignPlat(PlatPlugins.signFacebook);
             ClickClose();
         }
 
