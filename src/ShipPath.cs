@@ -23,7 +23,7 @@ public class ShipPath : MonoBehaviour {
 		
 		for (int i = 0; i < v3s.Count; i++) {
 			var rel = v3s [i];
-			var uiPos =ScreenSize.WorldToUIPoint2(canvas, rel);
+			var uiPos =ScreenSize.WorldToUIPoint(canvas, rel);
 			vo.tweenPath [i] = new ShipPathDataPos ();
 			vo.tweenPath [i].x = uiPos.x;
 			vo.tweenPath [i].y = uiPos.y;

@@ -211,7 +211,7 @@ namespace Tests
         public void CanvasPointsAndTouchesAreMeasuredFromTheCanvas()
         {
             var canvas = GameObject.Find("Canvas").GetComponent<Canvas>();
-            Assert.Equal(new Vector3(40, -640, 0), ScreenSize.WorldToUIPoint2(canvas, new Vector3(400, 0, 0)));
+            Assert.Equal(new Vector3(40, -640, 0), ScreenSize.WorldToUIPoint(canvas, new Vector3(400, 0, 0)));
             var my = new MyCanvas(canvas.gameObject);
             Assert.Equal(405f, my.size1080P.height, 2);
             Assert.Equal(437.5f, my.size1080P.y, 2);

@@ -125,8 +125,8 @@ namespace game
             Proxies.player.AddEventListener(PlayerEvent.RECYCLE_SHIP, RecycleShip);
             Proxies.player.AddEventListener(PlayerEvent.SPD_FAST, SpeedFast);
             Proxies.player.AddEventListener(PlayerEvent.SPD_NORMAL, SpeedNormal);
-            Proxies.plat.AddEventListener(PlatEvent.ON_SIGN_OUT, SightOut);
-            Proxies.plat.AddEventListener(PlatEvent.ON_SIGN_IN, SightIn);
+            Proxies.plat.AddEventListener(PlatEvent.ON_SIGN_OUT, SignOut);
+            Proxies.plat.AddEventListener(PlatEvent.ON_SIGN_IN, SignIn);
             Proxies.plat.AddEventListener(PlatEvent.SHOW_SIGNIN, ShowSignin);
             Proxies.ads.AddEventListener(AdsEvent.READY, ReadyAds);
             Proxies.ads.AddEventListener(AdsEvent.REWARDED, Rewarded);
@@ -173,7 +173,7 @@ namespace game
             signinUI.Init();
         }
 
-        private void SightOut(Event e)
+        private void SignOut(Event e)
         {
             var evt = e as PlatEvent;
             // With no platform name the sign-out is silent.
@@ -183,7 +183,7 @@ namespace game
             }
         }
 
-        private void SightIn(Event e)
+        private void SignIn(Event e)
         {
             if (!string.IsNullOrEmpty(Proxies.player.vo.signPlat))
             {

@@ -12,7 +12,7 @@ namespace framework.gui
         /// canvas.worldCamera must be set (Screen Space - Camera or World Space); the local point
         /// comes back with z = 0.
         /// </summary>
-        public static Vector3 WorldToUIPoint2(Canvas canvas, Vector3 position)
+        public static Vector3 WorldToUIPoint(Canvas canvas, Vector3 position)
         {
             Vector2 v;
             RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform,

@@ -104,11 +104,8 @@ namespace game.ui
 
         private void ClickSign()
         {
-            // These two comparisons are crossed relative to their names. Both results are only
-            // ever used together (OR-ed, or to pick buttons), so any change here must keep
-            // ClickMenu's share/rank visibility consistent.
-            bool isGoogle = Proxies.player.vo.signPlat == PlatPlugins.signFacebook;
-            bool isFB = Proxies.player.vo.signPlat == PlatPlugins.signGoogle;
+            bool isFB = Proxies.player.vo.signPlat == PlatPlugins.signFacebook;
+            bool isGoogle = Proxies.player.vo.signPlat == PlatPlugins.signGoogle;
             if (isGoogle||isFB)
             {
                 Proxies.plat.SignOut();
@@ -187,15 +184,15 @@ namespace game.ui
                 black.gameObject.SetActive(true);
                 open.gameObject.SetActive(true);
 
-                bool isGoogle = Proxies.player.vo.signPlat == PlatPlugins.signFacebook;
-                bool isFB = Proxies.player.vo.signPlat == PlatPlugins.signGoogle;
+                bool isFB = Proxies.player.vo.signPlat == PlatPlugins.signFacebook;
+                bool isGoogle = Proxies.player.vo.signPlat == PlatPlugins.signGoogle;
 
                 // Share is visible only when signPlat is "Facebook", and rank only when it is
                 // "Google".
-                open.Find("shardBtn").gameObject.SetActive(isGoogle);
-                open.Find("shardTxt").gameObject.SetActive(isGoogle);
-                open.Find("rankBtn").gameObject.SetActive(isFB);
-                open.Find("rankTxt").gameObject.SetActive(isFB);
+                open.Find("shardBtn").gameObject.SetActive(isFB);
+                open.Find("shardTxt").gameObject.SetActive(isFB);
+                open.Find("rankBtn").gameObject.SetActive(isGoogle);
+                open.Find("rankTxt").gameObject.SetActive(isGoogle);
                 loginTxt.SetText((isGoogle || isFB) ? "退出登录" : "帐号登录");
             }
             isExpand = !isExpand;

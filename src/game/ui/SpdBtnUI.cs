@@ -90,8 +90,8 @@ namespace game.ui
         public static string mmss(int second)
         {
             String minute = string.Format("{0:0}", Mathf.FloorToInt(second / 60f));
-            String hh2 = string.Format("{0:00}", second % 60);
-            return minute + ":" + hh2;
+            String ss = string.Format("{0:00}", second % 60);
+            return minute + ":" + ss;
         }
         public void SetActive(bool bl)
         {
