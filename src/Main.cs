@@ -17,6 +17,6 @@ public class Main:MonoBehaviour
 
         Proxies.Init(panda.name, panda.tips);
 
-        GameCanvas main = new GameCanvas(GameObject.Find("Canvas"));
+        new GameCanvas(GameObject.Find("Canvas"));
     }
 }

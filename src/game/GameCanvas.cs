@@ -230,7 +230,6 @@ namespace game
             var evt = e as DragEvent;
             flyFace.DragShip(evt);
             // Hovered boxes are looked up but nothing is done with them yet.
-            long t = XTimer.GetTimer();
             foreach (var go in evt.pointer.hovered)
             {
                 ShipFactoryBox b = factory.GetBox(go);

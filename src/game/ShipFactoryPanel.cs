@@ -112,7 +112,7 @@ namespace game
             }
             // Odd lines are shifted right by one xSpace, which gives a staggered layout.
             v.x = column * xSpace * 2 + (line % 2) * xSpace;
-            v.y = -line * spaceY + (halfMax - 1) * 160f / 2;
+            v.y = -line * spaceY + (halfMax - 1) * spaceY / 2;
             return v;
         }
 

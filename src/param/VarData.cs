@@ -81,13 +81,13 @@ namespace param
         public Value GetProfit(int shipid)
         {
             // Doubles with each tier: base 1.5 at id 3 gives 12.
-            Value profit = (Value)(earnBaceValue*System.Math.Pow(2, shipid));
+            Value profit = earnBaceValue*System.Math.Pow(2, shipid);
             return profit;
         }
 
         public Value GetOfflineProfit(Value per, double seconds)
         {
-            var val = per * (Value)seconds * (Value)(double)offlineMultiply;
+            var val = per * seconds * offlineMultiply;
             return val;
         }
 

@@ -32,7 +32,7 @@ namespace Assets.Script
             // wpsLen is the segment count. For example, 4 points at perc 0.5 give 3 segments, 1.5,
             // so segment 1 with lerpPerc 0.5.
             int wpsLen = wps.Length - 1;
-            int i = (int)System.Math.Floor((double)(perc * wpsLen));
+            int i = (int)System.Math.Floor(perc * wpsLen);
             int iLen = wpsLen - 1;
             // Clamping to the last segment makes perc 1 end at lerpPerc 1 rather than index past
             // the array.
@@ -65,7 +65,7 @@ namespace Assets.Script
         Vector3 GetPoint1(float perc, Vector3[] wps, Path p, ControlPoint[] controlPoints)
         {
             int wpsLen = wps.Length - 1;
-            int i = (int)System.Math.Floor((double)(perc * wpsLen));
+            int i = (int)System.Math.Floor(perc * wpsLen);
             int iLen = wpsLen - 1;
             if (iLen > i) iLen = i;
             float lerpPerc = perc * wpsLen - iLen;

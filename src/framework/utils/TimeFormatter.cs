@@ -59,17 +59,15 @@ namespace framework.utils
         /// </summary>
         public static DateTime ConvertIntDateTime(double d)
         {
-            DateTime time = DateTime.MinValue;
-            DateTime time2 = new DateTime(0x7b2, 1, 1);
-            time = TimeZone.CurrentTimeZone.ToLocalTime(time2).AddMilliseconds(d);
+            DateTime time2 = new DateTime(1970, 1, 1);
+            DateTime time = TimeZone.CurrentTimeZone.ToLocalTime(time2).AddMilliseconds(d);
             return time;
         }
 
         public static double ConvertDateTimeInt(DateTime time)
         {
-            double num = 0.0;
-            DateTime time2 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(0x7b2, 1, 1));
-            num = (time - time2).TotalMilliseconds;
+            DateTime time2 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+            double num = (time - time2).TotalMilliseconds;
             return num;
         }
     }

@@ -46,7 +46,7 @@ namespace game.ui
             // e.g. exp 100 of 100 gives 0.
             if (w >= 1) w = 0;
             UnityEngine.Vector2 to = new UnityEngine.Vector2(totalW * w, exp.sizeDelta.y);
-            Tweener tween = exp.DOSizeDelta(to, 1f).SetEase(Ease.OutExpo);
+            exp.DOSizeDelta(to, 1f).SetEase(Ease.OutExpo);
         }
         public void UpdateRunning()
         {

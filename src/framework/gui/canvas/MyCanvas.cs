@@ -24,7 +24,7 @@ namespace framework.gui.canvas
 
         public Vector3 WorldToUIPoint(Vector3 position)
         {
-            Vector2 v = new Vector2();
+            Vector2 v;
             RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, canvas.worldCamera.WorldToScreenPoint(position), canvas.worldCamera, out v);
             return v;
         }

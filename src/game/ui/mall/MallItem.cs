@@ -120,7 +120,7 @@ namespace game.ui.mall
 			}
 			price = managers.Proxies.player.GetShipPrice(ship.id);
 			// Price times (1 - z); e.g. z=0.8 on 1000 gives 200.
-			price = price * (Value)(double)(1 - z) / (Value)1d;
+			price = price * (1 - z) / 1;
 			// Once the ad has been watched the discounted price shows directly, with no ad button.
 			if (managers.Proxies.player.vo.onSaleAdWatched)
 			{
