@@ -1,6 +1,6 @@
 using System.IO;
 using DG.Tweening;
-using managers.protubfvo;
+using managers.protobufvo;
 using UnityEngine;
 using framework.gui;
 using framework.utils;
@@ -30,7 +30,7 @@ public class ShipPath : MonoBehaviour {
 		}
 
 		// Writes into Assets/Resources, so this only makes sense in the editor, not in a build.
-		XFile.SaveProtubfFile<ShipPathData> (Path.Combine(Application.dataPath,"Resources/tweenPath.bytes"), vo);
+		XFile.SaveProtobufFile<ShipPathData> (Path.Combine(Application.dataPath,"Resources/tweenPath.bytes"), vo);
 		Debug.Log ("已保存路径");
 
 

@@ -20,7 +20,7 @@ public class Timer : MonoBehaviour
     private bool usingDeviceTime;
     private static long lastTimestamp;
     private static long lastUptime;
-    private AndroidJavaClass androdPlugin;
+    private AndroidJavaClass androidPlugin;
     public static Timer Init()
     {
         GameObject time = new GameObject("Timer");
@@ -62,7 +62,7 @@ public class Timer : MonoBehaviour
             return;
         }
         dataPath = Path.Combine(Application.persistentDataPath, data);
-        vo = XFile.GetProtubfFile<TimerVo>(dataPath);
+        vo = XFile.GetProtobufFile<TimerVo>(dataPath);
         // First run saves the current time and uptime with offset 0, so the offset computed below
         // is near 0.
         if (vo == null)
@@ -70,7 +70,7 @@ public class Timer : MonoBehaviour
             vo = new TimerVo();
             vo.timestamp = GetTimestamp();
             vo.uptime = GetUptime();
-            XFile.SaveProtubfFile<TimerVo>(dataPath, vo);
+            XFile.SaveProtobufFile<TimerVo>(dataPath, vo);
         }
         lastOffset = vo.offset;
         lastTimestamp = vo.timestamp;
@@ -88,7 +88,7 @@ public class Timer : MonoBehaviour
         vo.timestamp = GetTimestamp();
         vo.uptime = GetUptime();
         vo.offset = GetTimestampOffset();
-        XFile.SaveProtubfFile<TimerVo>(dataPath, vo);
+        XFile.SaveProtobufFile<TimerVo>(dataPath, vo);
     }
 
     public DateTime Now()
@@ -138,26 +138,26 @@ public class Timer : MonoBehaviour
     //获取启动时间
     private long GetUptime()
     {
-        return AndrodPlugin.CallStatic<long>("getUptime");
+        return AndroidPlugin.CallStatic<long>("getUptime");
     }
     //获取时间戳
     private long GetTimestamp()
     {
-        return AndrodPlugin.CallStatic<long>("getTimestamp");
+        return AndroidPlugin.CallStatic<long>("getTimestamp");
     }
 
     /**
      *同步手机的时间 
      * */
-    private AndroidJavaClass AndrodPlugin
+    private AndroidJavaClass AndroidPlugin
     {
         get
         {
-            if (androdPlugin == null)
+            if (androidPlugin == null)
             {
-                androdPlugin = new AndroidJavaClass("com.lorronex.tools.TimeUtils");
+                androidPlugin = new AndroidJavaClass("com.lorronex.tools.TimeUtils");
             }
-            return androdPlugin;
+            return androidPlugin;
         }
     }
 }

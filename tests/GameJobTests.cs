@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using framework.utils;
-using managers.protubfvo;
+using managers.protobufvo;
 using Xunit;
 
 namespace Tests
@@ -471,7 +471,7 @@ show Canvas/roadFaceGroup/chest(Clone)");
         {
             string save = NewSave();
             Play(save, "wait 0.2\npause\nwait 1.2\nresume\nwait 0.2");
-            var vo = XFile.GetProtubfFile<TimerVo>(Path.Combine(save, "data10"));
+            var vo = XFile.GetProtobufFile<TimerVo>(Path.Combine(save, "data10"));
             Assert.NotNull(vo);
             Assert.InRange(vo.offset, -2, 2);
             Assert.InRange(vo.timestamp, DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 30, DateTimeOffset.UtcNow.ToUnixTimeSeconds());

@@ -4,7 +4,7 @@ using framework;
 using framework.utils;
 using framwork.cc;
 using managers;
-using managers.protubfvo;
+using managers.protobufvo;
 using UnityEngine;
 using utils;
 using Xunit;
@@ -164,11 +164,11 @@ namespace Tests
         public void CompressedFilesReadBackOrGiveNull()
         {
             string path = Path.Combine(NewSave(), "timer");
-            Assert.Null(XFile.GetProtubfFile<TimerVo>(path));
-            XFile.SaveProtubfFile(path, new TimerVo { timestamp = 5, uptime = 6, offset = 7 });
-            Assert.Equal(7, XFile.GetProtubfFile<TimerVo>(path).offset);
+            Assert.Null(XFile.GetProtobufFile<TimerVo>(path));
+            XFile.SaveProtobufFile(path, new TimerVo { timestamp = 5, uptime = 6, offset = 7 });
+            Assert.Equal(7, XFile.GetProtobufFile<TimerVo>(path).offset);
             File.WriteAllBytes(path, new byte[] { 1, 2 });
-            Assert.Null(XFile.GetProtubfFile<TimerVo>(path));
+            Assert.Null(XFile.GetProtobufFile<TimerVo>(path));
         }
 
         [Fact]

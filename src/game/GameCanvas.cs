@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using game.ui.panels;
 using managers;
 using managers.events;
-using managers.protubfvo;
+using managers.protobufvo;
 using game.events;
 using game.ui.mall;
 using framework.utils;

@@ -4,7 +4,7 @@ using UnityEngine;
 using utils;
 using game.model;
 using game.ui;
-using managers.protubfvo;
+using managers.protobufvo;
 
 namespace game
 {

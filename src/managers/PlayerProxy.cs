@@ -3,7 +3,7 @@ using com.jallevia.events;
 using System.Collections.Generic;
 using managers;
 using utils;
-using managers.protubfvo;
+using managers.protobufvo;
 using System;
 using game.ui;
 using game.events;

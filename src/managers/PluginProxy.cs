@@ -5,18 +5,18 @@ namespace managers
 {
 	public class PluginProxy
 	{
-		AndroidJavaClass androdPlugin;
+		AndroidJavaClass androidPlugin;
 		public PluginProxy() 
 		{
 			// Created only on Android; other platforms leave it null.
 			if (Application.platform == RuntimePlatform.Android) {
-				androdPlugin = new AndroidJavaClass ("com.lorronex.tools.LinkApp");
+				androidPlugin = new AndroidJavaClass ("com.lorronex.tools.LinkApp");
 			}
 		}
 
 		public void ShowGooglePlay(string id)
 		{
-			androdPlugin?.CallStatic ("showGooglePlay",id);
+			androidPlugin?.CallStatic ("showGooglePlay",id);
 		}
 	}
 }

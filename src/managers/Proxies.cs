@@ -1,7 +1,7 @@
 using com.jallevia.events;
 using UnityEngine;
 using managers;
-using managers.protubfvo;
+using managers.protobufvo;
 using ProtoBuf;
 using param;
 using game;

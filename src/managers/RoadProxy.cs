@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using managers;
 using System.IO;
-using managers.protubfvo;
+using managers.protobufvo;
 using ProtoBuf;
 using System;
 using param;

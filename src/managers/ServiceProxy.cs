@@ -1,5 +1,5 @@
 using System.IO;
-using managers.protubfvo;
+using managers.protobufvo;
 using framework.utils;
 using UnityEngine;
 using framework.log;

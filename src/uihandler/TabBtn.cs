@@ -11,7 +11,7 @@ using component;
 using param;
 using utils;
 using plat;
-using managers.protubfvo;
+using managers.protobufvo;
 using managers;
 namespace uihandler
 {

@@ -9,17 +9,17 @@ using ProtoBuf;
 namespace framework.utils
 {
     /// <summary>
-    /// Protobuf files: compressed (SaveProtubfFile), or encrypted with two keys (SaveData). A
+    /// Protobuf files: compressed (SaveProtobufFile), or encrypted with two keys (SaveData). A
     /// missing, damaged or wrongly keyed file reads back as null.
     /// </summary>
     public class XFile
     {
-        public static void SaveProtubfFile<T>(string path, T vo)
+        public static void SaveProtobufFile<T>(string path, T vo)
         {
             Write(path, Zlib.compressBytes(Serialize(vo)));
         }
 
-        public static T GetProtubfFile<T>(string path) where T : class
+        public static T GetProtobufFile<T>(string path) where T : class
         {
             if (!File.Exists(path))
             {

@@ -1,6 +1,6 @@
 using com.jallevia.events;
 using game.ui;
-using managers.protubfvo;
+using managers.protobufvo;
 
 namespace game.events
 {

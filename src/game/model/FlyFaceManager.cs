@@ -2,7 +2,7 @@ using game.ui;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using managers.protubfvo;
+using managers.protobufvo;
 using game.events;
 using DG.Tweening;
 using framwork.cc;

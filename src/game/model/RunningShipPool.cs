@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using managers.protubfvo;
+using managers.protobufvo;
 using game.ui;
 using UnityEngine.UI;
 using game.events;

@@ -5,7 +5,7 @@ using game.ui;
 using utils;
 using UnityEngine.UI;
 using managers;
-using managers.protubfvo;
+using managers.protobufvo;
 using game.model;
 
 namespace game.model

@@ -8,7 +8,7 @@ using framework.gui;
 using game.events;
 using game.model;
 using managers;
-using managers.protubfvo;
+using managers.protobufvo;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

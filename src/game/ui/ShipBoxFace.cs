@@ -3,7 +3,7 @@ using framework.utils;
 using framwork.cc;
 using game.events;
 using managers;
-using managers.protubfvo;
+using managers.protobufvo;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,7 +1,7 @@
 using framwork.cc;
 using game.ani;
 using managers;
-using managers.protubfvo;
+using managers.protobufvo;
 using UnityEngine;
 using UnityEngine.UI;
 using utils;

@@ -1,7 +1,7 @@
 using framework.utils;
 using game.events;
 using game.model;
-using managers.protubfvo;
+using managers.protobufvo;
 using System.Collections.Generic;
 using UnityEngine;
 using utils;

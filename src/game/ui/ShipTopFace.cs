@@ -1,7 +1,7 @@
 using DG.Tweening;
 using framework.utils;
 using game.model;
-using managers.protubfvo;
+using managers.protobufvo;
 using UnityEngine;
 using UnityEngine.UI;
 

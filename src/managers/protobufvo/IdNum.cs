@@ -1,7 +1,7 @@
 using System;
 using ProtoBuf;
 
-namespace managers.protubfvo {
+namespace managers.protobufvo {
     /// <summary>
     /// protobuf contract; field numbers must stay fixed for stored data to read back.
     /// </summary>

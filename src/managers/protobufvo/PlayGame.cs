@@ -2,7 +2,7 @@ using System;
 using ProtoBuf;
 using System.Collections.Generic;
 
-namespace managers.protubfvo {
+namespace managers.protobufvo {
 
     /// <summary>
     /// The save record. Tag numbers must never change; some wire names differ from field names,

@@ -2,7 +2,7 @@ using System;
 using ProtoBuf;
 using param;
 
-namespace managers.protubfvo {
+namespace managers.protobufvo {
 
     [Serializable, ProtoContract(Name = @"ShipDetail")]
     public class ShipDetail : IExtensible {

@@ -1,7 +1,7 @@
 using System;
 using ProtoBuf;
 
-namespace managers.protubfvo {
+namespace managers.protobufvo {
     [Serializable, ProtoContract(Name = @"ShipPathDataPos")]
     public class ShipPathDataPos : IExtensible {
 
