@@ -90,7 +90,7 @@ namespace managers
 		{
 			float time = Proxies.data.varData.GetShipAppearTime ();
 			Debug.Log (time+"秒后赠送船");
-			Core.delay.SetTimeOut (TimeToGiveGive, time);
+			Core.delay.SetTimeOut (TimeToGiveGift, time);
 			time = Proxies.data.varData.GetChestAppearTime ();
 			Debug.Log (time+"秒后赠送宝箱");
 			Core.delay.SetTimeOut (TimeToGiveChest, time);
@@ -117,12 +117,12 @@ namespace managers
 
 
 
-		private void TimeToGiveGive()
+		private void TimeToGiveGift()
 		{
 			GiveGift ();
 			float time = Proxies.data.varData.GetShipAppearTime ();
 			Debug.Log (time+"秒后赠送船");
-			Core.delay.SetTimeOut (TimeToGiveGive, time);
+			Core.delay.SetTimeOut (TimeToGiveGift, time);
 		}
 
 		private void TimeToGiveChest()
