@@ -16,8 +16,7 @@ public class FacebookHelpers : MonoBehaviour {
 		get { return activityClass.GetStatic<AndroidJavaObject> ("Instance"); }
 	}
 	/// <summary>
-	/// These private stubs and the parameterless sign-in/out handlers are not called
-	/// anywhere.
+	/// These private stubs and the parameterless sign-in/out handlers are not called anywhere.
 	/// </summary>
 	private static void FacebookSetUnityObjectName(string objectName) { }
 	public Action<SharedInfo> onSignIn;
